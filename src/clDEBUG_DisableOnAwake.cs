@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Hides its object as soon as it wakes.
+/// </summary>
+public class clDEBUG_DisableOnAwake : MonoBehaviour {
+
+	void Awake () {
+		gameObject.SetActive (false);
+	}
+}
