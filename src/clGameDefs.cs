@@ -64,6 +64,17 @@ public class clGameDefs
 	public const int	cGAME_ELEMENT_PROJECTILE = 101;
 
 	/// <summary>
+	/// The asset types that the asset manager pools, under the names that it switches on.
+	/// </summary>
+	public const int	cPLATFORM_TYPE = cGAME_ELEMENT_PLATFORM;
+	public const int	cBARRIER_TYPE = cGAME_ELEMENT_BARRIER;
+	public const int	cHAZARD_TYPE = cGAME_ELEMENT_HAZARD;
+	public const int	cENEMY_TYPE = cGAME_ELEMENT_ENEMY;
+	public const int	cITEM_TYPE = cGAME_ELEMENT_ITEM;
+	public const int	cPROP_TYPE = cGAME_ELEMENT_PROP;
+	public const int	cPROJECTILE_TYPE = cGAME_ELEMENT_PROJECTILE;
+
+	/// <summary>
 	/// Tag strings must match tags defined in the Unity project exactly, or tag lookups and
 	/// comparisons will fail.
 	/// </summary>
@@ -353,4 +364,26 @@ public class clGameDefs
 
 	#endregion
 	#endregion
+}
+
+/// <summary>
+/// Kinds of pattern element that the scene manager builds; cast to int, each is the asset type
+/// of the pieces it names.
+/// </summary>
+public enum enType
+{
+	Platform	= clGameDefs.cGAME_ELEMENT_PLATFORM,
+	Action		= clGameDefs.cGAME_ELEMENT_BARRIER,
+	Obstacle	= clGameDefs.cGAME_ELEMENT_ENEMY,
+	Item		= clGameDefs.cGAME_ELEMENT_ITEM,
+	Prop		= clGameDefs.cGAME_ELEMENT_PROP,
+}
+
+/// <summary>
+/// Items that the scene manager places itself, as ids into clItemDefs.
+/// </summary>
+public enum enItemType
+{
+	StartLine	= clItemDefs.cITEM_A,
+	Point		= clItemDefs.cITEM_C,
 }

@@ -138,7 +138,7 @@ public class clGameManager : MonoBehaviour {
 		clGameRefs.pSceneManager.mAssign (ref tmpObj);
 	}
 
-	private void mCreatePlayer()
+	public void mCreatePlayer()
 	{
 		string tmpString = "Players/Player_A";
 		GameObject tmpObj = Instantiate (Resources.Load (tmpString)) as GameObject;
@@ -306,9 +306,9 @@ public class clGameManager : MonoBehaviour {
 		bool tmpShow;
 		tmpShow = clGameRefs.pProfileManager.mGetTutorial ();
 
-		// The tutorial flag doubles as the daily bonus start; it is cleared and saved before the
-		// tutorial menu shows so it appears once.
-		clGameData.pGame.pStart = tmpShow ? clGameData.enGameStart.DAILY_BONUS : clGameData.enGameStart.NORMAL;
+		// The tutorial flag picks the tutorial start; it is cleared and saved before the tutorial
+		// menu shows so it appears once.
+		clGameData.pGame.pStart = tmpShow ? clGameData.enGameStart.Tutorial : clGameData.enGameStart.Normal;
 
 		if (tmpShow)
 		{

@@ -156,7 +156,7 @@ public class clHUD : MonoBehaviour
 	{
 		switch ( aState )
 		{
-			case clButton.enControlState.Down 	: clGameRefs.pSoundManager.mPlaySound( (int)clSoundManager.enSoundID.Button );
+			case clButton.enControlState.Down 	: clGameRefs.pSoundManager.mPlaySound( clGameDefs.cSOUND_CLICK_TAP );
 				break;
 			case clButton.enControlState.Up 	: clNotificationCenter.PostNotification( this, "NTF_PAUSE" );
 				break;

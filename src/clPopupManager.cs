@@ -284,7 +284,7 @@ public class clPopupManager : MonoBehaviour
         return null;
     }
     //------------------------------------------------------------------------
-    public int RequestPopupOK(int typeID, string caption, string message, string btnText, string resultNotification)
+    public int RequestPopupOK(int typeID, string caption, string message, string btnText, string resultNotification = "")
     {
         // Each Request method returns the new id, or -1 when the prefab or its clPopup component
         // is missing.
@@ -417,7 +417,7 @@ public class clPopupManager : MonoBehaviour
         return popupGUID_Generator;
     }
     //------------------------------------------------------------------------
-    public int RequestPopupNoButtons(int typeID, string caption, string message, string resultNotification, bool autoDismiss = false, float autoDismissAfterElapsedTime = 0)
+    public int RequestPopupNoButtons(int typeID, string caption, string message, string resultNotification = "", bool autoDismiss = false, float autoDismissAfterElapsedTime = 0)
     {
         popupGUID_Generator++;
 

@@ -108,7 +108,7 @@ public class clSubMain : clSubMenu
 
     public void NTF_BTN_OPTIONS()
     {
-        clGameRefs.pMenuManager.pScript.RequestMenuIndex(clMenuManager.MENU_ID.OPTIONS);
+        clGameRefs.pMenuManager.pScript.RequestMenuIndex(clMenuManager.SUB_IDX_OPTIONS);
         return;
     }
 
@@ -146,7 +146,7 @@ public class clSubMain : clSubMenu
 
     public void NTF_BTN_SHOP()
     {
-        clGameRefs.pMenuManager.pScript.RequestMenuIndex(clMenuManager.MENU_ID.SHOP);
+        clGameRefs.pMenuManager.pScript.RequestMenuIndex(clMenuManager.SUB_IDX_SHOP);
         return;
     }
 }

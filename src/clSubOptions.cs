@@ -284,7 +284,7 @@ public class clSubOptions : clSubMenu
 
     public void NTF_BACK_BTN_PRESSED()
     {
-        clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.MENU_ID.MAIN);
+        clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_MAIN_MENU);
         return;
     }
 

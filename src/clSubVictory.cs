@@ -261,7 +261,7 @@ public class clSubVictory : clSubMenu
 		AttachShadow();
 		
 		// Victory music starts on show and stops on hide.
-		clGameRefs.pSoundManager.mPlayMusic( 2, true );
+		clGameRefs.pSoundManager.mPlayMusic( 2, true, 0 );
 	}
 
 	public override void SpringOutComponents()
