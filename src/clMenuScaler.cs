@@ -54,7 +54,6 @@ public class clMenuScaler : MonoBehaviour
 				SetScaledOut ();
 				break;
 			case STATE.STATE_SCALE_OUT:
-				SetScaledIn ();
 				break;
 		}
 	}
@@ -84,15 +83,9 @@ public class clMenuScaler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Jumps straight to the end scale and stops any scale in progress, so it is not overwritten
-	/// on the next frame.
+	/// Jumps straight to the scaled-out end and stops any scale in progress, so it is not
+	/// overwritten on the next frame.
 	/// </summary>
-	public void SetScaledIn ()
-	{
-		transform.localScale = scaledInScale;
-		currentState = STATE.STATE_IDLE;
-	}
-
 	public void SetScaledOut ()
 	{
 		transform.localScale = scaledOutScale;
@@ -150,14 +143,5 @@ public class clMenuScaler : MonoBehaviour
 				}
 				break;
 		}
-	}
-
-	public bool IsIdle ()
-	{
-		// LOOP never settles, so it never reports idle.
-		if (style == STYLE.STYLE_LOOP) {
-			return false;
-		}
-		return currentState == STATE.STATE_IDLE;
 	}
 }

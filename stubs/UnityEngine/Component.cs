@@ -11,7 +11,6 @@ namespace UnityEngine
         public GameObject gameObject => mGameObject;
         public Transform transform => mGameObject?.mTransform;
         public string tag { get => mGameObject.tag; set => mGameObject.tag = value; }
-        public bool CompareTag(string tag) => mGameObject.CompareTag(tag);
 
         public Component GetComponent(System.Type type) => mGameObject.GetComponent(type);
         public T GetComponent<T>() => mGameObject.GetComponent<T>();

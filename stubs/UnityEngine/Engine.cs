@@ -157,7 +157,7 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine, Coroutine which)
         {
             foreach (var c in sCoroutines)
-                if (c.mOwner == (object)owner && (routine == null || c.mRoutine == routine) && (which == null || c == (object)which))
+                if (ReferenceEquals(c.mOwner, owner) && (routine == null || c.mRoutine == routine) && (which == null || ReferenceEquals(c, which)))
                     c.mDone = true;
         }
 
@@ -303,6 +303,7 @@ namespace UnityEngine
             sInvokes.Clear();
             sPendingDestroy.Clear();
             sAssetMode = 0;
+            Physics.ResetState();
         }
     }
 }

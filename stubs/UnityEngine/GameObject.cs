@@ -14,8 +14,6 @@ namespace UnityEngine
         internal string mTag = "Untagged";
         internal int mLayer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             mName = name;
@@ -143,14 +141,17 @@ namespace UnityEngine
             return null;
         }
 
+        // An inactive object receives nothing, as in Unity.
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            if (mDestroyed || mIsAsset) return;
+            if (mDestroyed || mIsAsset || !activeInHierarchy) return;
             bool received = false;
             foreach (var c in mComponents.ToArray())
                 if (c is MonoBehaviour mb && !mb.mDestroyed && Engine.SendTo(mb, methodName, value)) received = true;
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
+
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
     }
 }

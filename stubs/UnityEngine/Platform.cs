@@ -13,7 +13,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
+        static float unscaledTime;
         public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
 
@@ -135,7 +135,8 @@ namespace UnityEngine
         public static void Log(object message) => Write(Str(message));
         public static void LogWarning(object message) => Write("Warning: " + Str(message));
         public static void LogError(object message) => Write("Error: " + Str(message));
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) => Write("DrawRay: " + start + " " + dir + " " + color);
+        // Draws in the editor's scene view only: nothing to show here.
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
     public sealed class TextAsset : Object
@@ -238,7 +239,7 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static int depth { get; set; }
         public static void DrawTexture(Rect position, Texture image) { }
-        internal static void ResetState() { color = Color.white; depth = 0; }
+        internal static void ResetState() { color = Color.white; depth = 0; Gizmos.color = Color.white; }
     }
 
     // Editor gizmos: nothing is drawn.
