@@ -192,8 +192,8 @@ public static class clContentGame
 	}
 	//---------------------------------------------------------------------------------
 	/// <summary>
-	/// The ball: a bouncy sphere body (tagged Player) above the floor, its spinning mesh (material slot 0 takes
-	/// the shop ball), a shadow sprite and the blob shadow projector looking down.
+	/// The ball: a bouncy sphere body (tagged Player) above the floor, its spinning mesh
+	/// (material slot 0 takes the shop ball), a shadow sprite and the blob shadow projector.
 	/// </summary>
 	private static GameObject mBuildPlayer()
 	{
@@ -394,10 +394,6 @@ public static class clContentGame
 				}
 			}
 
-		// The Unity player reads this format as is; .NET 9 and later keep BinaryFormatter off
-		// unless the process turns it on, here before its first use in this process (the host's
-		// project setting EnableUnsafeBinaryFormatterSerialization would do the same).
-		AppContext.SetSwitch( "System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true );
 		using ( MemoryStream lStream = new MemoryStream() )
 		{
 			new BinaryFormatter().Serialize( lStream, lDefs );
