@@ -488,6 +488,9 @@ public class clGameManager : MonoBehaviour {
 
 	public void mEventPlayerPoints()
 	{
+		// Points count only at normal speed.
+		if (!clGameData.pGame.pCountScore) return;
+
 		clGameData.pProperties.pScore ++;
 		clGameRefs.pHUD.pScript.mUpdateValues ();
 	}

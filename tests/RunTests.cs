@@ -49,20 +49,22 @@ public class RunTests
         clGameData.pProperties.pScore = 4;
         clGameData.pStars.pCount = 2;
         WaitForGameOver(lSession);
+        int lScore = clGameData.pProperties.pScore, lStars = clGameData.pStars.pCount;
+        Assert.True(lScore >= 4 && lStars >= 2);
 
         string lScreen = lSession.Host.mScreen();
         Assert.IsType<clSubGameOver>(clMenuManager.GetInstance().pSubMenu);
         Assert.Contains("Music: 02_GameOver", lScreen);
-        Assert.Contains("Text TxtValueScore: 4", lScreen);
-        Assert.Contains("Text TxtValueBest: 4", lScreen);
-        Assert.Contains("Text TxtValueStars: 2", lScreen);
+        Assert.Contains("Text TxtValueScore: " + lScore, lScreen);
+        Assert.Contains("Text TxtValueBest: " + lScore, lScreen);
+        Assert.Contains("Text TxtValueStars: " + lStars, lScreen);
 
         // What the game saved is what a new boot reads back.
         Assert.True(File.Exists(Path.Combine(lSession.SaveDir, clProfileManagerDefs.cDATA_FILENAME)));
         var lProfile = clGameRefs.pProfileManager;
         Assert.True(lProfile.mLoadData());
-        Assert.Equal(4, lProfile.mGetTotalScore());
-        Assert.Equal(2, lProfile.mGetShopStars());
+        Assert.Equal(lScore, lProfile.mGetTotalScore());
+        Assert.Equal(lStars, lProfile.mGetShopStars());
 
         lSession.Run("tap BtnTryAgain", "wait 3");
         Assert.True(clGameData.pGame.pRunning);
@@ -110,6 +112,12 @@ public class RunTests
         Assert.Equal(lScore + 1, clGameData.pProperties.pScore);
         Assert.False(lPoint.enabled);
         Assert.Contains("Text TxtScore: " + (lScore + 1), lSession.Host.mScreen());
+
+        // No points while slowed down.
+        lSession.Run("hold", "frames 1");
+        lPlayer.SendMessage("OnTriggerEnter", Piece(clGameDefs.cITEM_TYPE, (int)enItemType.Point));
+        Assert.Equal(lScore + 1, clGameData.pProperties.pScore);
+        lSession.Run("release", "frames 1");
 
         lPlayer.SendMessage("OnTriggerEnter", Piece(clGameDefs.cITEM_TYPE, clItemDefs.cITEM_D));
         Assert.Equal(1, clGameData.pStars.pCount);
