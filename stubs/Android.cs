@@ -6,6 +6,8 @@
 //     mIsConnected(activity)     -> !AndroidStandIn.Offline (Offline defaults to GAME_OFFLINE=1)
 //     mGetLocaleLanguageCode()   -> CultureInfo.CurrentCulture language, lower case ("pt", "fr")
 //     mGetLocaleCountryCode()    -> its region, upper case ("PT", "BR"), "" for neutral/invariant
+//     mCallTelbetorFacebook(activity) -> logged: the plugin would open the maker's Facebook page,
+//                                   whose address is inside the native plugin, not known here
 //     anything else              -> logged, plain default ("" / false / null)
 //   com.unity3d.player.UnityPlayer.currentActivity -> one activity AndroidJavaObject
 //   android.content.Intent (setAction, putExtra, setType, ACTION_SEND, EXTRA_*), android.net.Uri
@@ -112,6 +114,9 @@ namespace UnityEngine
                 case Tools + ".mIsConnected": return !Offline;
                 case Tools + ".mGetLocaleLanguageCode": return LanguageCode;
                 case Tools + ".mGetLocaleCountryCode": return CountryCode;
+                case Tools + ".mCallTelbetorFacebook":
+                    Debug.Log("Android (stand-in): AndroidTools.mCallTelbetorFacebook, the native plugin would open the maker's Facebook page (its address is inside the plugin, not known here)");
+                    return null;
                 case Uri + ".parse":
                     var uri = new AndroidJavaObject(Uri);
                     uri.state["uri"] = arg0;

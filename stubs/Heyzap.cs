@@ -5,17 +5,18 @@
 // Behaviour:
 //   fetch(tag)   -> the ad for tag is available at once (isAvailable true); listener gets
 //                   "available". With no fill, isAvailable stays false and it gets "fetch_failed".
-//   show(tag)    -> if available: "show", then "hide" (incentivized: "show", "hide",
-//                   "incentivized_result_complete"); the ad is used up. Not available: "failed".
+//   show(tag)    -> if available: "show", then on the next frame "hide" (incentivized: "hide",
+//                   "incentivized_result_complete"): the blank ad is up for one frame; it is
+//                   used up. Not available: "failed".
 //   banner show  -> "loaded", then "show" (if still shown); banner hide -> "hide" (if shown).
 // Listener calls are NOT made inside the SDK call: they are queued and delivered on the next
-// frame by an HZEventPump component (created on first use), or whenever a host or test calls
-// HeyzapAds.DeliverPendingEvents(). Events go to the listener set at delivery time.
+// frame by the stand-ins' shared SdkEventPump (stubs/SdkEvents.cs), or whenever a host or test
+// calls HeyzapAds.DeliverPendingEvents(). Events go to the listener set at delivery time.
 //
 // Settings and records (for hosts and tests):
 //   HeyzapAds.NoFill   - fetches fail; defaults to environment variable GAME_ADS_NOFILL=1.
 //   HeyzapAds.Shown    - every ad shown, in order: "banner:<position>", "interstitial:<tag>",
-//                        "incentivized:<tag>".
+//                        "incentivized:<tag>". HZBannerAd.Showing - the banner is up.
 //   HeyzapAds.DeliverPendingEvents(), HeyzapAds.ResetStandIn().
 using System;
 using System.Collections.Generic;
@@ -26,8 +27,7 @@ public static class HeyzapAds
     public const int FLAG_DISABLE_AUTOMATIC_FETCHING = 1;
 
     private static bool? noFill;
-    private static readonly Queue<Action> pending = new Queue<Action>();
-    private static HZEventPump pump;
+    private static readonly SdkEventQueue pending = new SdkEventQueue();
 
     /// <summary>Fetches answer "fetch_failed". Unset, it follows GAME_ADS_NOFILL=1.</summary>
     public static bool NoFill
@@ -42,7 +42,7 @@ public static class HeyzapAds
     public static void start(string publisherId, int flags)
     {
         Debug.Log("HeyzapAds (stand-in): start " + publisherId + " flags " + flags + ", no ad network behind it");
-        EnsurePump();
+        SdkEventPump.Ensure();
     }
 
     public static void showMediationTestSuite()
@@ -51,12 +51,7 @@ public static class HeyzapAds
     }
 
     /// <summary>Delivers the queued listener calls (including any they queue); returns how many.</summary>
-    public static int DeliverPendingEvents()
-    {
-        int n = 0;
-        while (pending.Count > 0) { pending.Dequeue()(); n++; }
-        return n;
-    }
+    public static int DeliverPendingEvents() { return pending.Drain(); }
 
     /// <summary>Drops queued events, fetched ads, the record, banner state and the NoFill override.</summary>
     public static void ResetStandIn()
@@ -69,25 +64,7 @@ public static class HeyzapAds
         HZIncentivizedAd.ads.Reset();
     }
 
-    internal static void Post(Action a)
-    {
-        pending.Enqueue(a);
-        EnsurePump();
-    }
-
-    private static void EnsurePump()
-    {
-        if (pump != null) return;
-        var go = new GameObject("HeyzapAdsStandIn");
-        UnityEngine.Object.DontDestroyOnLoad(go);
-        pump = go.AddComponent<HZEventPump>();
-    }
-}
-
-/// <summary>Delivers queued Heyzap stand-in listener calls once per frame.</summary>
-public sealed class HZEventPump : MonoBehaviour
-{
-    void Update() { HeyzapAds.DeliverPendingEvents(); }
+    internal static void Post(Action a) { pending.Post(a); }
 }
 
 /// <summary>Shared fetch/show logic of the full-screen ad kinds.</summary>
@@ -117,9 +94,12 @@ internal sealed class HZFullscreenAds
         ready.Remove(tag);
         HeyzapAds.Shown.Add(kind + ":" + tag);
         Debug.Log("HeyzapAds (stand-in): showing blank " + kind + " ad, tag " + tag);
-        HeyzapAds.Post(() => raise("show", tag));
-        HeyzapAds.Post(() => raise("hide", tag));
-        if (incentivized) HeyzapAds.Post(() => raise("incentivized_result_complete", tag));
+        HeyzapAds.Post(() =>
+        {
+            raise("show", tag);
+            HeyzapAds.Post(() => raise("hide", tag));
+            if (incentivized) HeyzapAds.Post(() => raise("incentivized_result_complete", tag));
+        });
     }
 }
 
@@ -134,11 +114,15 @@ public static class HZBannerAd
 
     public static void setDisplayListener(AdDisplayListener l) { listener = l; }
 
+    /// <summary>Record for hosts and tests (not SDK API): the banner is up.</summary>
+    public static bool Showing { get { return showing; } }
+
     public static void show(string position)
     {
         if (showing) return;
         showing = true;
         HeyzapAds.Shown.Add("banner:" + position);
+        Debug.Log("HeyzapAds (stand-in): showing blank banner ad, " + position);
         HeyzapAds.Post(() => Raise("loaded"));
         HeyzapAds.Post(() => { if (showing) Raise("show"); });
     }
@@ -147,6 +131,7 @@ public static class HZBannerAd
     {
         if (!showing) return;
         showing = false;
+        Debug.Log("HeyzapAds (stand-in): banner hidden");
         HeyzapAds.Post(() => Raise("hide"));
     }
 

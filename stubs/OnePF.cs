@@ -13,8 +13,12 @@
 //   restoreTransactions -> transactionRestoredEvent per owned sku, then restoreSucceededEvent.
 //   consumeProduct      -> consumePurchaseSucceededEvent if owned (and no longer owned),
 //                          else consumePurchaseFailedEvent.
-// Every event is raised synchronously, inside the call that causes it, before that call returns.
-// Nothing in stubs/ or src/ calls the Test* hooks.
+// No event is raised inside the call that causes it: as a real store answers later, events are
+// queued and raised on the next frame by the stand-ins' shared SdkEventPump (stubs/SdkEvents.cs),
+// or whenever a host or test calls OpenIAB.DeliverPendingEvents(); they go to the handlers
+// subscribed at that time. What a call changes (the approval used up, the sku owned) changes at
+// once. Nothing in stubs/, src/, content/ or host/ calls TestApproveNextPurchase; UnityHost.Reset
+// calls TestReset.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,14 +93,16 @@ namespace OnePF
         public static event Action<string> restoreFailedEvent;
 #pragma warning restore CS0067
 
-        internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
-        internal static void QueryInventorySucceeded(Inventory i) { queryInventorySucceededEvent?.Invoke(i); }
-        internal static void PurchaseSucceeded(Purchase p) { purchaseSucceededEvent?.Invoke(p); }
-        internal static void PurchaseFailed(int code, string msg) { purchaseFailedEvent?.Invoke(code, msg); }
-        internal static void ConsumeSucceeded(Purchase p) { consumePurchaseSucceededEvent?.Invoke(p); }
-        internal static void ConsumeFailed(string msg) { consumePurchaseFailedEvent?.Invoke(msg); }
-        internal static void TransactionRestored(string sku) { transactionRestoredEvent?.Invoke(sku); }
-        internal static void RestoreSucceeded() { restoreSucceededEvent?.Invoke(); }
+        internal static readonly SdkEventQueue pending = new SdkEventQueue();
+
+        internal static void BillingSupported() { pending.Post(() => billingSupportedEvent?.Invoke()); }
+        internal static void QueryInventorySucceeded(Inventory i) { pending.Post(() => queryInventorySucceededEvent?.Invoke(i)); }
+        internal static void PurchaseSucceeded(Purchase p) { pending.Post(() => purchaseSucceededEvent?.Invoke(p)); }
+        internal static void PurchaseFailed(int code, string msg) { pending.Post(() => purchaseFailedEvent?.Invoke(code, msg)); }
+        internal static void ConsumeSucceeded(Purchase p) { pending.Post(() => consumePurchaseSucceededEvent?.Invoke(p)); }
+        internal static void ConsumeFailed(string msg) { pending.Post(() => consumePurchaseFailedEvent?.Invoke(msg)); }
+        internal static void TransactionRestored(string sku) { pending.Post(() => transactionRestoredEvent?.Invoke(sku)); }
+        internal static void RestoreSucceeded() { pending.Post(() => restoreSucceededEvent?.Invoke()); }
     }
 
     public static class OpenIAB
@@ -114,13 +120,17 @@ namespace OnePF
         /// <summary>Test hook: makes ONLY the next purchaseProduct call succeed.</summary>
         public static void TestApproveNextPurchase() { approveNext = true; }
 
-        /// <summary>Test hook: forgets the pending approval, owned skus and recorded requests.</summary>
+        /// <summary>Test hook: forgets the pending approval, owned skus, recorded requests and queued events.</summary>
         public static void TestReset()
         {
             approveNext = false;
             owned.Clear();
             PurchaseRequests.Clear();
+            OpenIABEventManager.pending.Clear();
         }
+
+        /// <summary>Raises every queued event now, including any they cause; returns how many.</summary>
+        public static int DeliverPendingEvents() { return OpenIABEventManager.pending.Drain(); }
 
         public static void init(Options options)
         {
@@ -150,6 +160,7 @@ namespace OnePF
 
         public static void restoreTransactions()
         {
+            Debug.Log("OpenIAB (stand-in): restore, " + (owned.Count == 0 ? "nothing owned" : owned.Count + " owned"));
             foreach (var p in owned.ToArray()) OpenIABEventManager.TransactionRestored(p.Sku);
             OpenIABEventManager.RestoreSucceeded();
         }

@@ -32,6 +32,13 @@ namespace UnityEngine
         /// <summary>Every score reported through any stand-in platform, in order.</summary>
         public static readonly List<(long score, string board)> ReportedScores = new List<(long score, string board)>();
 
+        /// <summary>Forgets the reports and the activated platform (UnityHost.Reset).</summary>
+        internal static void ResetState()
+        {
+            ReportedScores.Clear();
+            active = null;
+        }
+
         internal static void RecordReport(string platform, long score, string board, Action<bool> callback)
         {
             ReportedScores.Add((score, board));

@@ -8,7 +8,10 @@
 //                                      Destroys and the input frame change (touches cleared).
 //   UnityHost.Reset()                  destroys every scene object at once (only OnDestroy is sent),
 //                                      clears Resources' registrations and cache, and resets Time,
-//                                      Input, Random (seed 0) and the other static stand-in state.
+//                                      Input, Random (seed 0) and the other static stand-in state,
+//                                      the SDK and device stand-ins' too (OpenIAB.TestReset,
+//                                      HeyzapAds.ResetStandIn, AndroidStandIn.Reset, Social's
+//                                      records): settings such as Offline or NoFill are set after it.
 //   UnityHost.SceneObjects             the live scene GameObjects (never assets).
 //   UnityHost.LogSink                  where Debug.Log*/Application.OpenURL/exceptions in messages go
 //                                      (one line per call, default Console.WriteLine; warnings are
@@ -43,6 +46,10 @@ namespace UnityEngine
             Shader.ResetState();
             GUI.ResetState();
             AudioSource.ResetState();
+            OnePF.OpenIAB.TestReset();
+            global::HeyzapAds.ResetStandIn();
+            AndroidStandIn.Reset();
+            Social.ResetState();
         }
 
         public static IEnumerable<GameObject> SceneObjects => Engine.sScene.FindAll(g => !g.mDestroyed);

@@ -20,6 +20,8 @@ public sealed class GameSession : IDisposable
         foreach (FieldInfo lField in typeof(clGameRefs).GetFields(BindingFlags.Public | BindingFlags.Static))
             lField.SetValue(null, null);
         typeof(clGameCenterWrapper).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // A new process starts with no run going (clAdManager hides the boot banner only then).
+        clGameData.pGame = new clGameData.stGame();
 
         SaveDir = aSaveDir ?? Directory.CreateTempSubdirectory("game").FullName;
         Environment.SetEnvironmentVariable("GAME_SAVE_DIR", SaveDir);
