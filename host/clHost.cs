@@ -66,11 +66,11 @@ public class clHost
 	/// <summary>
 	/// A finger in the lower middle of the screen, inside clControlBox's play area.
 	/// </summary>
-	private void mTouch( TouchPhase aPhase, Vector2 aDelta )
+	private void mTouch( TouchPhase aPhase, Vector2 aDelta, float aOffsetX = 0 )
 	{
 		Touch lTouch = new Touch();
 		lTouch.phase = aPhase;
-		lTouch.position = new Vector2( Screen.width / 2, Screen.height / 3 );
+		lTouch.position = new Vector2( Screen.width / 2 + aOffsetX, Screen.height / 3 );
 		lTouch.deltaPosition = aDelta;
 		Input.SetTouches( lTouch );
 	}
@@ -99,12 +99,13 @@ public class clHost
 		const int cSTEPS = 10;
 		mTouch( TouchPhase.Began, Vector2.zero );
 		mFrames( 1 );
-		for ( int i = 0; i < cSTEPS; i++ )
+		// The finger's position moves with each step, as a real swipe's does.
+		for ( int i = 1; i <= cSTEPS; i++ )
 		{
-			mTouch( TouchPhase.Moved, new Vector2( aDeltaX / cSTEPS, 0 ) );
+			mTouch( TouchPhase.Moved, new Vector2( aDeltaX / cSTEPS, 0 ), aDeltaX * i / cSTEPS );
 			mFrames( 1 );
 		}
-		mTouch( TouchPhase.Ended, Vector2.zero );
+		mTouch( TouchPhase.Ended, Vector2.zero, aDeltaX );
 		mFrames( 1 );
 	}
 	//---------------------------------------------------------------------------------
