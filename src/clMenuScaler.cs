@@ -94,54 +94,41 @@ public class clMenuScaler : MonoBehaviour
 
 	void Update ()
 	{
-		switch (currentState) {
-			case STATE.STATE_IDLE:
+		if (currentState == STATE.STATE_IDLE) {
+			return;
+		}
+		bool scalingIn = currentState == STATE.STATE_SCALE_IN;
+		int finished = interpolator.process ();
+		float t = scalingIn ? interpolator.currentIntepolationValue : 1f - interpolator.currentIntepolationValue;
+		transform.localScale = Vector3.Lerp (scaledOutScale, scaledInScale, t);
+		if (finished != 1) {
+			return;
+		}
+		switch (style) {
+			case STYLE.STYLE_DEFAULT:
+				currentState = STATE.STATE_IDLE;
 				break;
-			case STATE.STATE_SCALE_IN:
-				int finishedScaleIn = interpolator.process ();
-				transform.localScale = Vector3.Lerp (scaledOutScale, scaledInScale, interpolator.currentIntepolationValue);
-				if (finishedScaleIn == 1) {
-					switch (style) {
-						case STYLE.STYLE_DEFAULT:
-							currentState = STATE.STATE_IDLE;
-							break;
-						case STYLE.STYLE_LOOP:
-							ScaleOut ();
-							break;
-						case STYLE.STYLE_LOOP_ONCE:
-							// Counts both finished scales, so it stops after two.
-							loopCount++;
-							if (loopCount > 1) {
-								currentState = STATE.STATE_IDLE;
-							} else {
-								ScaleOut (true);
-							}
-							break;
-					}
+			case STYLE.STYLE_LOOP:
+				ScaleTheOtherWay (scalingIn, false);
+				break;
+			case STYLE.STYLE_LOOP_ONCE:
+				// Counts both finished scales, so it stops after two.
+				loopCount++;
+				if (loopCount > 1) {
+					currentState = STATE.STATE_IDLE;
+				} else {
+					ScaleTheOtherWay (scalingIn, true);
 				}
 				break;
-			case STATE.STATE_SCALE_OUT:
-				int finishedScaleOut = interpolator.process ();
-				transform.localScale = Vector3.Lerp (scaledInScale, scaledOutScale, interpolator.currentIntepolationValue);
-				if (finishedScaleOut == 1) {
-					switch (style) {
-						case STYLE.STYLE_DEFAULT:
-							currentState = STATE.STATE_IDLE;
-							break;
-						case STYLE.STYLE_LOOP:
-							ScaleIn ();
-							break;
-						case STYLE.STYLE_LOOP_ONCE:
-							loopCount++;
-							if (loopCount > 1) {
-								currentState = STATE.STATE_IDLE;
-							} else {
-								ScaleIn (true);
-							}
-							break;
-					}
-				}
-				break;
+		}
+	}
+
+	private void ScaleTheOtherWay (bool scalingIn, bool bypassLoopCountReset)
+	{
+		if (scalingIn) {
+			ScaleOut (bypassLoopCountReset);
+		} else {
+			ScaleIn (bypassLoopCountReset);
 		}
 	}
 }
