@@ -180,7 +180,8 @@ public class clMenuManager : MonoBehaviour
                     previousSubMenuIndex = activeSubMenuIndex;
                     activeSubMenuIndex = -1;
 
-                    objectShredder.RegisterForDestruction(pSubMenu.gameObject.name, pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY, true);
+                    if(pSubMenu != null)
+                        objectShredder.RegisterForDestruction(pSubMenu.gameObject.name, pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY, true);
                     pSubMenu = null;
 
                     pCurrentState = STATE.OFFLINE;
@@ -189,14 +190,17 @@ public class clMenuManager : MonoBehaviour
                 {
                     previousSubMenuIndex = activeSubMenuIndex;
 
-                    objectShredder.RegisterForDestruction(pSubMenu.gameObject.name, pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY, true);
+                    // pSubMenu is already null when a failed load is retried.
+                    if(pSubMenu != null)
+                        objectShredder.RegisterForDestruction(pSubMenu.gameObject.name, pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY, true);
                     pSubMenu = null;
                     
                     // The new menu is instantiated in the same frame the old one is queued for
                     // destruction, so both exist for up to TIME_TO_DELETE_OLD_SUB_MENU_DELAY
                     // seconds.
                     string prefabPath = cPREFAB_SUB_MENUS_PATH + pSubMenus[requestedMenuIndexBuffer];
-                    GameObject subMenuInstance = Instantiate(Resources.Load(prefabPath)) as GameObject;
+                    GameObject subMenuPrefab = Resources.Load(prefabPath) as GameObject;
+                    GameObject subMenuInstance = subMenuPrefab != null ? Instantiate(subMenuPrefab) : null;
                     
                     if(subMenuInstance != null)
                     {
@@ -264,7 +268,8 @@ public class clMenuManager : MonoBehaviour
                         if(activeSubMenuIndex == -1)
                         {
                             string prefabPath = cPREFAB_SUB_MENUS_PATH + pSubMenus[requestedMenuIndexBuffer];
-                            GameObject subMenuInstance = Instantiate(Resources.Load(prefabPath)) as GameObject;
+                            GameObject subMenuPrefab = Resources.Load(prefabPath) as GameObject;
+                            GameObject subMenuInstance = subMenuPrefab != null ? Instantiate(subMenuPrefab) : null;
                             
                             if(subMenuInstance != null)
                             {

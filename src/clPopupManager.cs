@@ -104,7 +104,8 @@ public class clPopupManager : MonoBehaviour
     private bool InstantiatePopupPrefab(int typeID, ref clPopup popupScript)
     {
         string prefabPath = cPREFAB_POPUP_PATH + pPopupDefinitions[typeID];
-        GameObject popupInstance = Instantiate(Resources.Load(prefabPath)) as GameObject;
+        GameObject popupPrefab = Resources.Load(prefabPath) as GameObject;
+        GameObject popupInstance = popupPrefab != null ? Instantiate(popupPrefab) : null;
         if(popupInstance == null)
         {
             Debug.Log("ERROR: Unable to instantiate requested popup of type index: " + typeID);
@@ -119,6 +120,7 @@ public class clPopupManager : MonoBehaviour
             if(popupScript == null)
             {
                 Debug.Log("ERROR: Unable to get popup component out of prefab instance: " + popupInstance);
+                Destroy(popupInstance);
             }
             else
             {

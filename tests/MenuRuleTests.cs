@@ -146,6 +146,17 @@ public class MenuRuleTests
         clNotificationCenter.PostNotification(lMenus, "NTF_GO_PREVIOUS");
         lSession.Run("frames 3");
         Assert.IsType<clSubShop>(Menu);
+
+        // A screen with no prefab: the shop goes, and the load is retried until a clear.
+        lMenus.RequestMenuIndex(clMenuManager.SUB_IDX_VICTORY);
+        lSession.Run("frames 3");
+        Assert.Null(Menu);
+        lMenus.RequestClearMenu();
+        lSession.Run("frames 3");
+        Assert.Equal(clMenuManager.STATE.OFFLINE, lMenus.pCurrentState);
+        lMenus.RequestMenuIndex(clMenuManager.SUB_IDX_MAIN_MENU);
+        lSession.Run("frames 3");
+        Assert.IsType<clSubMain>(Menu);
     }
 
     [Fact]
