@@ -96,8 +96,9 @@ public class clNotificationCenter : MonoBehaviour
 
 		ArrayList observersToRemove = new ArrayList();
 		// Destroyed observers compare false with Unity's null check and are collected, then
-		// removed after the loop, since the list cannot change while it is enumerated.
-		foreach(Component observer in notifyList)
+		// removed after the loop. A copy is enumerated, since a handler may add or remove
+		// observers of this name.
+		foreach(Component observer in notifyList.ToArray())
 		{
 			if(!observer)	
 			{ // If we can't find the observer destroy the reference.

@@ -14,6 +14,17 @@ public class clProbeObserver : MonoBehaviour
     }
 }
 
+public class clLeavingObserver : MonoBehaviour
+{
+    public int pCount;
+
+    private void NTF_PROBE()
+    {
+        pCount++;
+        clNotificationCenter.RemoveObserver(this, "NTF_PROBE");
+    }
+}
+
 [Collection("Unity")]
 public class NotificationCenterTests
 {
@@ -40,5 +51,18 @@ public class NotificationCenterTests
         clNotificationCenter.RemoveObserver(lKept, "NTF_PROBE");
         clNotificationCenter.PostNotification(lKept, "NTF_PROBE", lData);
         Assert.Equal(2, lKept.pCount);
+    }
+
+    [Fact]
+    public void AnObserverLeavingInItsHandlerLetsTheOthersHearThePost()
+    {
+        var lLeaving = new GameObject("Leaving").AddComponent<clLeavingObserver>();
+        var lKept = new GameObject("Kept").AddComponent<clProbeObserver>();
+        clNotificationCenter.AddObserver(lLeaving, "NTF_PROBE");
+        clNotificationCenter.AddObserver(lKept, "NTF_PROBE");
+
+        clNotificationCenter.PostNotification(lKept, "NTF_PROBE");
+        clNotificationCenter.PostNotification(lKept, "NTF_PROBE");
+        Assert.Equal((1, 2), (lLeaving.pCount, lKept.pCount));
     }
 }
