@@ -38,9 +38,9 @@ public class clEnemy_G: clEnemy
         this.pSide = (enSide)aSide;
         this.pBehavior = aBehavior;
 
-        // Starting pTime at the gate means the first Fire update exceeds it at once, so the shot
-        // comes on the first frame after activation.
-        pTime = cTRIGGER_GATE;
+        // pTime counts up to the gate once in Fire, so the shot comes cTRIGGER_GATE seconds after
+        // activation.
+        pTime = 0.0f;
 
         pPosition = new Vector3(0.0f, cPOSITION_Y, clGameData.pProperties.pStartZ);
 

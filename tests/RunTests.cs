@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -128,6 +129,24 @@ public class RunTests
 
         lPlayer.SendMessage("OnTriggerEnter", Piece(clGameDefs.cBARRIER_TYPE, clBarrierDefs.cBARRIER_A));
         Assert.False(clGameData.pGame.pRunning);
+    }
+
+    [Fact]
+    public void EnemyGFiresOneProjectileOnlyAfterItsDelay()
+    {
+        using var lSession = StartRun();
+        int Shots() => UnityHost.SceneObjects.Count(g => g.activeInHierarchy && g.GetComponent<clProjectile>() != null);
+        int lShots = Shots();
+        GameObject lEnemy = clGameRefs.pAssetManager.mCreateAsset(clGameDefs.cENEMY_TYPE, clEnemyDefs.cENEMY_G);
+        lEnemy.GetComponent<clEnemy>().mDefaults(clGameDefs.cENEMY_TYPE, clEnemyDefs.cENEMY_G, 0, 0, 0);
+        // Just behind the ball: in range at once and out of its way.
+        lEnemy.transform.position = new Vector3(0.0f, 0.3f, clGameData.pPlayer.pPosZ - 1.0f);
+        lEnemy.SetActive(true);
+
+        lSession.Run("frames 3");
+        Assert.Equal(lShots, Shots());
+        lSession.Run("wait 1.3");
+        Assert.Equal(lShots + 1, Shots());
     }
 
     [Fact]
