@@ -93,7 +93,9 @@ public class clSubGameOver : clSubMenu
     private clMenuTouchComponent pUnlockTouchComponent;
 
     // Free star button
-    public static double nextGiftTime = Time.time + cGIFT_INTERVAL_IN_SECONDS;
+    // Counts from the start of the game (Time.time 0): Time.time may not be read while the menu
+    // is being loaded, when this initializer runs.
+    public static double nextGiftTime = cGIFT_INTERVAL_IN_SECONDS;
     /// <summary>
     /// Gift amounts in order of turns. ExecuteGift stops advancing at the last index, so every gift
     /// after the second gives 10 stars.
