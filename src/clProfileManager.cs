@@ -55,7 +55,7 @@ public class clProfileManager : MonoBehaviour
         {
             // Fields must be read in exactly the order mSaveData writes them, since the file has
             // no tags; adding a field means changing both methods together.
-            FileStream fileStream = new FileStream(pFilePath, FileMode.Open);
+            using FileStream fileStream = new FileStream(pFilePath, FileMode.Open);
             BinaryReader dataReader = new BinaryReader(fileStream);
 
             if (dataReader != null)
@@ -97,8 +97,7 @@ public class clProfileManager : MonoBehaviour
                 result = true;
             }
 
-            // If a read throws, these Close calls are skipped and the file stays open until
-            // collected.
+            // If a read throws, the using declaration still closes the file.
             dataReader.Close();
             fileStream.Close();
         }
@@ -117,7 +116,7 @@ public class clProfileManager : MonoBehaviour
         {
             // FileMode.Create truncates the old file, so a failure partway through leaves a
             // partial profile.
-            FileStream fileStream = new FileStream(pFilePath, FileMode.Create);
+            using FileStream fileStream = new FileStream(pFilePath, FileMode.Create);
             BinaryWriter dataWriter = new BinaryWriter(fileStream);
 
             //General

@@ -716,7 +716,7 @@ public class clSoundManager : MonoBehaviour
 	public bool mLoadData ()
 	{
 		// Returns true only when both flags were read. If reading fails partway, a value already
-		// read is kept, and the stream is left open when an exception is thrown.
+		// read is kept; the finally block closes the stream.
 		bool					_bool		= false;
 		FileStream				_file		= null;
 		BinaryReader			_reader		= null;
@@ -744,6 +744,10 @@ public class clSoundManager : MonoBehaviour
 		catch ( Exception e )
 		{
 			Debug.Log ( "clSoundManager::mLoadData -> Exception: " + e.ToString () );
+		}
+		finally
+		{
+			_file?.Close ();
 		}
 
 		return _bool;
@@ -781,6 +785,10 @@ public class clSoundManager : MonoBehaviour
 		catch ( Exception e )
 		{
 			Debug.Log ( "clSoundManager::mSaveData -> Exception: " + e.ToString () );
+		}
+		finally
+		{
+			_file?.Close ();
 		}
 
 		return _bool;
