@@ -179,7 +179,7 @@ public class clAndroidTools : MonoBehaviour {
 		   intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), messageTxt);
 		   intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subjectTxt);
 		   // set the  type of file
-		   intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+		   intentObject.Call<AndroidJavaObject>("setType", "image/png");
 		   // Initialize the Unity Activity object
 		   AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		   AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

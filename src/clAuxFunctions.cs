@@ -239,7 +239,7 @@ public class clAuxFunctions
 		string lConstructedVersion = lArray[0] + "." + lArray[1];
 
 		float lVersion = 0.0f;
-		bool lIsOk = float.TryParse(lConstructedVersion, out lVersion);
+		bool lIsOk = float.TryParse(lConstructedVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out lVersion);
 		if (lIsOk == false)
 		{
 			return 0.0f;

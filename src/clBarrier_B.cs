@@ -23,7 +23,7 @@ public class clBarrier_B : clBarrier
 
 	/// <summary>
 	/// Resets a pooled barrier. The colour is applied to pMesh, and the rotation and shadow are set
-	/// back to their start state. pAngle and pDelay are not reset here.
+	/// back to their start state.
 	/// </summary>
 	public override void mDefaults( int aType, int aID, int aColorID, int aSide, int aBehavior )
 	{
@@ -51,6 +51,8 @@ public class clBarrier_B : clBarrier
 
 		// INITIAL DATA
 		pTime = 0.0f;
+		pDelay = 0.0f;
+		pAngle = 0.0f;
 		pEnabled = true;
 	}
 

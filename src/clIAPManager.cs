@@ -143,7 +143,7 @@ public class clIAPManager : MonoBehaviour
 		if ( this.pInventory != null ){
 
 			OnePF.SkuDetails _SkuDetail = this.pInventory.GetSkuDetails( lSKU );
-			lPrice = _SkuDetail.Price;
+			lPrice = _SkuDetail != null ? _SkuDetail.Price : lPrice;
 		}
 
 		return lPrice;

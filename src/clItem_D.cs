@@ -36,6 +36,7 @@ public class clItem_D : clItem																																		////
 		pTransform.position	= new Vector3( 0.0f, cPOSITION_Y, clGameData.pProperties.pStartZ );										// Position to start moving item.
 		// The rotation is reset so a reused item does not start at the angle it last had.
 		pTransform.rotation = Quaternion.identity;																				// Initial rotation.
+		pRotateY = 0.0f;
 
 		// Turns the one-time combo check back on for this new run of the item.
 		pCheckCombo		= true;																									// Enabled combo.

@@ -225,9 +225,8 @@ public class clScreenFader : MonoBehaviour
 					// Mathf.Lerp clamps pTime to 0 to 1, so alpha never goes past the end value.
 					data.pGUI.pAlpha.pCurrent = Mathf.Lerp( data.pGUI.pAlpha.pBegin, data.pGUI.pAlpha.pEnd, data.pTime );
 					
-					// When begin equals end, neither check fires, so the fade never finishes and
-					// stays enabled.
-					if ( data.pGUI.pAlpha.pBegin < data.pGUI.pAlpha.pEnd && data.pGUI.pAlpha.pCurrent >= data.pGUI.pAlpha.pEnd ) finished = true;
+					// When begin equals end, the first check ends the fade on its first update.
+					if ( data.pGUI.pAlpha.pBegin <= data.pGUI.pAlpha.pEnd && data.pGUI.pAlpha.pCurrent >= data.pGUI.pAlpha.pEnd ) finished = true;
 					if ( data.pGUI.pAlpha.pBegin > data.pGUI.pAlpha.pEnd && data.pGUI.pAlpha.pCurrent <= data.pGUI.pAlpha.pEnd ) finished = true;
 
 					if ( finished )
@@ -241,10 +240,11 @@ public class clScreenFader : MonoBehaviour
 				}
 			}
 
-			// Once the fade list is empty, the fader destroys itself; the next call to Instance
-			// creates a new one.
+			// Once the fade list is empty, the fader destroys itself and its textures; the next call
+			// to Instance creates a new one.
 			if ( Instance.pFadeList.Count == 0 )
 			{
+				foreach ( stTexture data in pTextureList ) Destroy( data.pT2D );
 				pInstance = null;
 				Destroy( gameObject );
 			}
