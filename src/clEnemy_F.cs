@@ -47,13 +47,13 @@ public class clEnemy_F: clEnemy
 
     public override void mDefaults(int aType, int aID, int aColorID, int aSide, int aBehavior)
     {
-        this.pType = aType;
-        this.pID = aID;
+        pType = aType;
+        pID = aID;
         mAssignMaterials(aColorID);
         mAssignMaterials(ref pArm, aColorID);
-        this.pColorID = aColorID;
-        this.pSide = (enSide)aSide;
-        this.pBehavior = aBehavior;
+        pColorID = aColorID;
+        pSide = (enSide)aSide;
+        pBehavior = aBehavior;
 
         pTime.pCurrent = 0.0f;
         // The first idle wait uses the open duration (0.5 s) as its gate.
@@ -61,15 +61,15 @@ public class clEnemy_F: clEnemy
 
         // Only Left and Right set a position; any other side leaves pPosition, pRotateY and
         // pSideIdx as they were.
-        switch (this.pSide)
+        switch (pSide)
         {
             case enSide.Left:
-                pPosition = new Vector3(this.cPOSITION_X[0], cPOSITION_Y, clGameData.pProperties.pStartZ);
+                pPosition = new Vector3(cPOSITION_X[0], cPOSITION_Y, clGameData.pProperties.pStartZ);
                 pRotateY = 0.0f;
                 pSideIdx = 0;
                 break;
             case enSide.Right:
-                pPosition = new Vector3(this.cPOSITION_X[1], cPOSITION_Y, clGameData.pProperties.pStartZ);
+                pPosition = new Vector3(cPOSITION_X[1], cPOSITION_Y, clGameData.pProperties.pStartZ);
                 // The right-side body is turned 180 degrees so its arm faces the lane.
                 pRotateY = 180.0f;
                 pSideIdx = 1;
@@ -87,7 +87,7 @@ public class clEnemy_F: clEnemy
         // Seeding pPrevious with Close makes the first transition after Idle go to Open.
         pPrevious = enPrgCtrl.Close;
         pPrgCtrl = enPrgCtrl.Idle;
-        this.pEnabled = true;
+        pEnabled = true;
     }
 
     private void mAction()
@@ -108,14 +108,14 @@ public class clEnemy_F: clEnemy
                 break;
             case enPrgCtrl.Open:
                 pTime.pCurrent += pDeltaTime;
-                float lPerc1 = pTime.pCurrent / cDURATION_OPEN;
+                float lOpenPerc = pTime.pCurrent / cDURATION_OPEN;
 
-                // Mathf.SmoothStep clamps its fraction to 1, so lRot reaches exactly the open
+                // Mathf.SmoothStep clamps its fraction to 1, so lOpenRot reaches exactly the open
                 // angle once the elapsed time passes cDURATION_OPEN; the equality test below
                 // relies on that.
-                float lRot = Mathf.SmoothStep(0.0f, cROTATION_OPEN_Y[pSideIdx], lPerc1);
-                pArm.transform.localRotation = Quaternion.Euler(new Vector3(0.0f, lRot, 0.0f));
-                if (lRot == cROTATION_OPEN_Y[pSideIdx])
+                float lOpenRot = Mathf.SmoothStep(cROTATION_CLOSE_Y, cROTATION_OPEN_Y[pSideIdx], lOpenPerc);
+                pArm.transform.localRotation = Quaternion.Euler(new Vector3(0.0f, lOpenRot, 0.0f));
+                if (lOpenRot == cROTATION_OPEN_Y[pSideIdx])
                 {
                     pTime.pCurrent = 0.0f;
                     pPrgCtrl = enPrgCtrl.Idle;
@@ -123,13 +123,13 @@ public class clEnemy_F: clEnemy
                 break;
             case enPrgCtrl.Close:
                 pTime.pCurrent += pDeltaTime;
-                float lPerc2 = pTime.pCurrent / cDURATION_CLOSE;
+                float lClosePerc = pTime.pCurrent / cDURATION_CLOSE;
 
                 // Closing takes half as long as opening: 0.25 s against 0.5 s.
-                float lRot2 = Mathf.SmoothStep(cROTATION_OPEN_Y[pSideIdx], 0.0f, lPerc2);
-                pArm.transform.localRotation = Quaternion.Euler(new Vector3(0.0f, lRot2, 0.0f));
+                float lCloseRot = Mathf.SmoothStep(cROTATION_OPEN_Y[pSideIdx], cROTATION_CLOSE_Y, lClosePerc);
+                pArm.transform.localRotation = Quaternion.Euler(new Vector3(0.0f, lCloseRot, 0.0f));
 
-                if (lRot2 == 0.0f)
+                if (lCloseRot == cROTATION_CLOSE_Y)
                 {
                     pTime.pCurrent = 0.0f;
                     pPrgCtrl = enPrgCtrl.Idle;
@@ -142,19 +142,19 @@ public class clEnemy_F: clEnemy
     {
         float lMoveSpeed = clGameData.pProperties.pSpeed * pDeltaTime;
         // Only z changes; x and y stay at the values fixed in mDefaults.
-        this.pPosition.z = this.pTransform.position.z - lMoveSpeed;
-        this.pTransform.position = this.pPosition;
+        pPosition.z = pTransform.position.z - lMoveSpeed;
+        pTransform.position = pPosition;
     }
 
     public override void Awake()
     {
         base.Awake();
-        this.pColorID = -1;
+        pColorID = -1;
     }
 
     private void Update()
     {
-        if ((this.pEnabled) && (!clGameData.pPaused) && clGameData.pGame.pRunning)
+        if (pEnabled && !clGameData.pPaused && clGameData.pGame.pRunning)
         {
             pDeltaTime = Time.deltaTime;
             mMove();

@@ -29,14 +29,14 @@ public class clEnemy_G: clEnemy
 
     public override void mDefaults(int aType, int aID, int aColorID, int aSide, int aBehavior)
     {
-        this.pType = aType;
-        this.pID = aID;
+        pType = aType;
+        pID = aID;
         mAssignMaterials(aColorID);
         mAssignMaterials(ref pHead, aColorID);
         mAssignMaterials(ref pTube, aColorID);
-        this.pColorID = aColorID;
-        this.pSide = (enSide)aSide;
-        this.pBehavior = aBehavior;
+        pColorID = aColorID;
+        pSide = (enSide)aSide;
+        pBehavior = aBehavior;
 
         // pTime counts up to the gate once in Fire, so the shot comes cTRIGGER_GATE seconds after
         // activation.
@@ -53,17 +53,17 @@ public class clEnemy_G: clEnemy
         pDistActivate = -clGameRefs.pMainCamera.pScript.pViewSize.pWidth;
 
         pPrgCtrl = enPrgCtrl.Idle;
-        this.pEnabled = true;
+        pEnabled = true;
     }
 
     private void mFireProjectile()
     {
-        GameObject lAsset = clGameRefs.pAssetManager.mCreateAsset(clGameDefs.cPROJECTILE_TYPE, 0);
+        GameObject lAsset = clGameRefs.pAssetManager.mCreateAsset(clGameDefs.cPROJECTILE_TYPE, clProjectileDefs.cPROJECTILE_A);
         clProjectile lProjectile = lAsset.GetComponent<clProjectile>();
-        lProjectile.mDefaults(clGameDefs.cPROJECTILE_TYPE, 0, 0, 0, 0);
+        lProjectile.mDefaults(clGameDefs.cPROJECTILE_TYPE, clProjectileDefs.cPROJECTILE_A, 0, 0, 0);
 
         // The projectile spawns at x 0 and at this enemy's current z.
-        lProjectile.mSetUp(new Vector3(0.0f, cPROJECTILE_POSITION_Y, this.pTransform.position.z), Quaternion.identity);
+        lProjectile.mSetUp(new Vector3(0.0f, cPROJECTILE_POSITION_Y, pTransform.position.z), Quaternion.identity);
 
         lAsset.SetActive(true);
     }
@@ -74,9 +74,9 @@ public class clEnemy_G: clEnemy
         {
             case enPrgCtrl.Idle:
                 // Fires once the player is closer than one view width ahead of this enemy's z.
-                if (this.pTransform.position.z + pDistActivate < clGameData.pPlayer.pPosZ)
+                if (pTransform.position.z + pDistActivate < clGameData.pPlayer.pPosZ)
                 {
-                    this.pPrgCtrl = enPrgCtrl.Fire;
+                    pPrgCtrl = enPrgCtrl.Fire;
                 }
                 break;
             case enPrgCtrl.Fire:
@@ -97,19 +97,19 @@ public class clEnemy_G: clEnemy
     private void mMove()
     {
         float lMoveSpeed = clGameData.pProperties.pSpeed * pDeltaTime;
-        this.pPosition.z = this.pTransform.position.z - lMoveSpeed;
-        this.pTransform.position = this.pPosition;
+        pPosition.z = pTransform.position.z - lMoveSpeed;
+        pTransform.position = pPosition;
     }
 
     public override void Awake()
     {
         base.Awake();
-        this.pColorID = -1;
+        pColorID = -1;
     }
 
     private void Update()
     {
-        if ((this.pEnabled) && (!clGameData.pPaused) && clGameData.pGame.pRunning)
+        if (pEnabled && !clGameData.pPaused && clGameData.pGame.pRunning)
         {
             pDeltaTime = Time.deltaTime;
             mWeapon();

@@ -14,12 +14,12 @@ public class clEnemy_H: clEnemy
 
     public override void mDefaults(int aType, int aID, int aColorID, int aSide, int aBehavior)
     {
-        this.pType = aType;
-        this.pID = aID;
+        pType = aType;
+        pID = aID;
         mAssignMaterials(ref pMesh, aColorID);
-        this.pColorID = aColorID;
-        this.pSide = (enSide)aSide;
-        this.pBehavior = aBehavior;
+        pColorID = aColorID;
+        pSide = (enSide)aSide;
+        pBehavior = aBehavior;
 
         pPosition = new Vector3(0.0f, cPOSITION_Y, clGameData.pProperties.pStartZ);
 
@@ -27,7 +27,7 @@ public class clEnemy_H: clEnemy
         pTransform.position = pPosition;
         pMesh.transform.rotation = Quaternion.identity;
 
-        this.pEnabled = true;
+        pEnabled = true;
     }
 
     private void mRotate()
@@ -50,20 +50,20 @@ public class clEnemy_H: clEnemy
     private void mMove()
     {
         float lMoveSpeed = clGameData.pProperties.pSpeed * pDeltaTime;
-        this.pPosition.z = this.pTransform.position.z - lMoveSpeed;
-        this.pTransform.position = this.pPosition;
+        pPosition.z = pTransform.position.z - lMoveSpeed;
+        pTransform.position = pPosition;
     }
 
 
     public override void Awake()
     {
         base.Awake();
-        this.pColorID = -1;
+        pColorID = -1;
     }
 
     private void Update()
     {
-        if ((this.pEnabled) && (!clGameData.pPaused) && clGameData.pGame.pRunning)
+        if (pEnabled && !clGameData.pPaused && clGameData.pGame.pRunning)
         {
             pDeltaTime = Time.deltaTime;
             mRotate();
