@@ -184,37 +184,34 @@ public class clAssetManager: MonoBehaviour
     /// </summary>
     public bool mPerformCache()
     {
-        bool lIsDone = true;
-
         switch (pCacheIndex)
         {
             case 0:
-                mCreateAssetCache(clGameDefs.cPLATFORM_TYPE, 0, 1, clPlatformDefs.cASSET_PATH, clPlatformDefs.cTYPES_DEF, 1);
+                mCreateAssetCache(clGameDefs.cPLATFORM_TYPE, 0, clPlatformDefs.cTYPE_COUNT, clPlatformDefs.cASSET_PATH, clPlatformDefs.cTYPES_DEF, 1);
                 break;
             case 1:
-                mCreateAssetCache(clGameDefs.cBARRIER_TYPE, 0, 6, clBarrierDefs.cASSET_PATH, clBarrierDefs.cTYPES_DEF, 2);
+                mCreateAssetCache(clGameDefs.cBARRIER_TYPE, 0, clBarrierDefs.cTYPE_COUNT, clBarrierDefs.cASSET_PATH, clBarrierDefs.cTYPES_DEF, 2);
                 break;
             case 2:
-                mCreateAssetCache(clGameDefs.cHAZARD_TYPE, 0, 2, clHazardDefs.cASSET_PATH, clHazardDefs.cTYPES_DEF, 1);
+                mCreateAssetCache(clGameDefs.cHAZARD_TYPE, 0, clHazardDefs.cTYPE_COUNT, clHazardDefs.cASSET_PATH, clHazardDefs.cTYPES_DEF, 1);
                 break;
             case 3:
-                mCreateAssetCache(clGameDefs.cENEMY_TYPE, 0, 11, clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF, 3);
+                mCreateAssetCache(clGameDefs.cENEMY_TYPE, 0, clEnemyDefs.cTYPE_COUNT, clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF, 3);
                 break;
             case 4:
-                mCreateAssetCache(clGameDefs.cITEM_TYPE, 0, 4, clItemDefs.cASSET_PATH, clItemDefs.cTYPES_DEF, 1);
+                mCreateAssetCache(clGameDefs.cITEM_TYPE, 0, clItemDefs.cTYPE_COUNT, clItemDefs.cASSET_PATH, clItemDefs.cTYPES_DEF, 1);
                 break;
             case 5:
-                mCreateAssetCache(clGameDefs.cPROP_TYPE, 0, 2, clPropDefs.cASSET_PATH, clPropDefs.cTYPES_DEF, 1);
+                mCreateAssetCache(clGameDefs.cPROP_TYPE, 0, clPropDefs.cTYPE_COUNT, clPropDefs.cASSET_PATH, clPropDefs.cTYPES_DEF, 1);
                 break;
             case 6:
-                mCreateAssetCache(clGameDefs.cPROJECTILE_TYPE, 0, 1, clProjectileDefs.cASSET_PATH, clProjectileDefs.cTYPES_DEF, 5);
+                mCreateAssetCache(clGameDefs.cPROJECTILE_TYPE, 0, clProjectileDefs.cTYPE_COUNT, clProjectileDefs.cASSET_PATH, clProjectileDefs.cTYPES_DEF, 5);
                 break;
         }
 
         pCacheIndex++;
-        lIsDone = (pCacheIndex >= cCACHE_ASSETS_TYPE_COUNT) ? false: true;
 
-        return lIsDone;
+        return pCacheIndex < cCACHE_ASSETS_TYPE_COUNT;
     }
 
     /// <summary>

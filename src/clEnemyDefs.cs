@@ -30,7 +30,7 @@ using UnityEngine;
           public const int cENEMY_K = 10;
 
           //- Type Info
-          public static clGameDefs.stAssetDef[] cTYPES_DEF = new clGameDefs.stAssetDef[11] {
+          public static clGameDefs.stAssetDef[] cTYPES_DEF = new clGameDefs.stAssetDef[cTYPE_COUNT] {
 
                new clGameDefs.stAssetDef(cENEMY_A, "Enemy_A", "A"),
                new clGameDefs.stAssetDef(cENEMY_B, "Enemy_B", "B"),

@@ -143,7 +143,7 @@ public class clGameManager : MonoBehaviour {
 		string tmpString = "Players/Player_A";
 		GameObject tmpObj = Instantiate (Resources.Load (tmpString)) as GameObject;
 		tmpObj.name = "Player_A";
-		tmpObj.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder (0);
+		tmpObj.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder (clGameDefs.cGAME_ELEMENT_PLAYER);
 		clGameRefs.pPlayer = new clGenericHolder<clPlayer> ();
 		clGameRefs.pPlayer.mAssign (ref tmpObj);
 	}
@@ -166,12 +166,12 @@ public class clGameManager : MonoBehaviour {
 			clGameRefs.pMenuManager.pScript.Initialize ();
 		}
 		else
-			clGameRefs.pMenuManager.pScript.RequestMenuIndex (0);
+			clGameRefs.pMenuManager.pScript.RequestMenuIndex (clMenuManager.SUB_IDX_MAIN_MENU);
 	}
 
 	private void mCreateShop()
 	{
- 		clGameRefs.pMenuManager.pScript.RequestMenuIndex (7);
+ 		clGameRefs.pMenuManager.pScript.RequestMenuIndex (clMenuManager.SUB_IDX_SHOP);
 	}
 	
 	private void mHoldersEnabled(bool aEnable)
@@ -209,7 +209,7 @@ public class clGameManager : MonoBehaviour {
 		clGameRefs.pSoundManager.mPause (pPaused);
 		
 		if (pPaused)
-			clGameRefs.pMenuManager.pScript.RequestMenuIndex (5);
+			clGameRefs.pMenuManager.pScript.RequestMenuIndex (clMenuManager.SUB_IDX_PAUSE);
 		else {
 			clGameRefs.pMenuManager.pScript.RequestDisableMenuCamera ();
 			clGameRefs.pMenuManager.pScript.RequestClearMenu ();
@@ -232,8 +232,8 @@ public class clGameManager : MonoBehaviour {
 		pDelayCounter = 0.0f;
 		
 		pAcceleration.pScore = 10.0f;
-		pAcceleration.pSlow = 3.0f;
-		pAcceleration.pDefault = 6.0f;
+		pAcceleration.pSlow = clGameDefs.cGAME_SPEED_SLOW;
+		pAcceleration.pDefault = clGameDefs.cGAME_SPEED_DEFAULT;
 		
 		pSpeedCtrl.pState = enControlState.SpeedNormal;
 		pSpeedCtrl.pTime = 0.0f;
@@ -314,7 +314,7 @@ public class clGameManager : MonoBehaviour {
 		{
 			clGameRefs.pProfileManager.mSetTutorial (false);
 			clGameRefs.pProfileManager.mSaveData ();
-			clGameRefs.pMenuManager.pScript.RequestMenuIndex (4);
+			clGameRefs.pMenuManager.pScript.RequestMenuIndex (clMenuManager.SUB_IDX_TUTORIAL);
 		}
 		else
 		{
@@ -427,7 +427,7 @@ public class clGameManager : MonoBehaviour {
 					    pPopUpInterID == -1)
 					{
 						pPopUpInterID = clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupNoButtons(
-							8,
+							clPopupManager.POPUP_ID_JUST_SPINNER,
 							string.Empty,
 							string.Empty,
 							string.Empty,
@@ -450,7 +450,7 @@ public class clGameManager : MonoBehaviour {
 		if (pPopUpInterID > -1)
 			clGameRefs.pMenuManager.pScript.pPopupManager.RequestDismissPopUp(pPopUpInterID);
 
-		clGameRefs.pMenuManager.pScript.RequestMenuIndex(2);
+		clGameRefs.pMenuManager.pScript.RequestMenuIndex(clMenuManager.SUB_IDX_GAME_OVER);
 		pPrgCtrl = enPrgCtrl.Null;
 	}
 
@@ -464,7 +464,7 @@ public class clGameManager : MonoBehaviour {
 		{
 			if (!clGameData.pGame.pRunning)
 			{
-				if (clGameRefs.pMenuManager.pScript.activeSubMenuIndex != 2)
+				if (clGameRefs.pMenuManager.pScript.activeSubMenuIndex != clMenuManager.SUB_IDX_GAME_OVER)
 				{
 					mRequestGameOverMenu();
 				}
@@ -535,7 +535,7 @@ public class clGameManager : MonoBehaviour {
 		if (tmpPaused)
 		{
 			clGameRefs.pSoundManager.mReset();
-			clGameRefs.pSoundManager.mPlaySound(0);
+			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
 		}
 		
 		clGameRefs.pAdManager.mHideBanner ();
@@ -579,7 +579,7 @@ public class clGameManager : MonoBehaviour {
 		if (tmpPaused)
 		{
 			clGameRefs.pSoundManager.mReset();
-			clGameRefs.pSoundManager.mPlaySound(0);
+			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
 		}
 		
 		pResetGame = enResetGame.FadeOut;
@@ -593,7 +593,7 @@ public class clGameManager : MonoBehaviour {
 		// passes 8; from 6 that takes about 21 steps, up to 8.1.
 		if (clGameData.pProperties.pScore > pAcceleration.pScore)
 		{
-			if (pAcceleration.pDefault <= 8.0f)
+			if (pAcceleration.pDefault <= clGameDefs.cGAME_SPEED_TURBO)
 			{
 				pAcceleration.pScore += cACCELERATION_INTERVAL;
 				pAcceleration.pSlow += 0.1f;
@@ -660,8 +660,8 @@ public class clGameManager : MonoBehaviour {
 		pDelayCounter = 0.0f;
 		
 		pAcceleration.pScore = 10.0f;
-		pAcceleration.pSlow = 3.0f;
-		pAcceleration.pDefault = 6.0f;
+		pAcceleration.pSlow = clGameDefs.cGAME_SPEED_SLOW;
+		pAcceleration.pDefault = clGameDefs.cGAME_SPEED_DEFAULT;
 		
 		pSpeedCtrl.pState = enControlState.SpeedNormal;
 		pSpeedCtrl.pTime = 0.0f;

@@ -60,7 +60,7 @@ public class clItem_D : clItem																																		////
 		aPosition.z += -0.25f;																									// Move to forward.
 		mFireParticle( "CollectStar", aPosition );																				// Show particle.
 	
-		clGameRefs.pSoundManager.mPlaySound( 7 );																				// Play sound.
+		clGameRefs.pSoundManager.mPlaySound( clGameDefs.cSOUND_COLLECT_STAR );																				// Play sound.
 	}
 
 
@@ -143,7 +143,7 @@ public class clItem_D : clItem																																		////
 			{
 				// Setting the name drops the "(Clone)" suffix Unity adds to instantiated objects.
 				aParticleGame.name = aParticle;																						// Remove clone name.
-				aParticleGame.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder( 100 );									// Save particle into folder.
+				aParticleGame.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder( clGameDefs.cGAME_ELEMENT_PARTICLE );									// Save particle into folder.
 				aParticleGame.transform.position = aPosition;
 			}
 		}

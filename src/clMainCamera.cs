@@ -62,7 +62,7 @@ public class clMainCamera: MonoBehaviour
     public void mApplyQualitySettings()
     {
         clGameData.pQuality = clGameData.enGameQuality.High;
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = clGameDefs.cTARGET_FRAME_RATE;
         QualitySettings.SetQualityLevel(1, true);
 
         if(clGameRefs.pProfileManager.pDataExists)
@@ -98,8 +98,8 @@ public class clMainCamera: MonoBehaviour
 
     private void Start()
     {
-        // pAR is the aspect ratio relative to 0.74966171; it equals 1 when the aspect matches.
-        pAR = pCamera.aspect / 0.74966171f;
+        // pAR is the aspect ratio relative to cASPECT_RATIO; it equals 1 when the aspect matches.
+        pAR = pCamera.aspect / clGameDefs.cASPECT_RATIO;
         pScaleHeight = (pAR - 1.0f) * 2.0f;
 
         pViewSize.mSetCurrent(pCamera.orthographicSize, pCamera.aspect);

@@ -55,7 +55,7 @@ public class clMenuCamera : MonoBehaviour
 	void Start()
 	{
 		// The ratio value is not used after it is computed; only mSetViewSize has an effect here.
-		float ratio = pCamera.aspect / ( 1.0f * 0.7496617f );
+		float ratio = pCamera.aspect / clGameDefs.cASPECT_RATIO;
 		ratio = ( ratio - 1 ) * 2.0f;
 		mSetViewSize();
 	}

@@ -149,8 +149,8 @@ public class clMenuManager : MonoBehaviour
                 pPopupManager.Initialize();
 
                 requestedClearMenus = false;
-                activeSubMenuIndex = -1;
-                previousSubMenuIndex = -1;
+                activeSubMenuIndex = SUB_IDX_NONE;
+                previousSubMenuIndex = SUB_IDX_NONE;
 
                 requestedDisableMenuCamera = false;
                 cameraDisableRequestElapsedTime = 0;
@@ -166,7 +166,7 @@ public class clMenuManager : MonoBehaviour
             case STATE.TRANSITION_IN:
             {
                 activeSubMenuIndex = requestedMenuIndexBuffer;
-                requestedMenuIndexBuffer = -1;
+                requestedMenuIndexBuffer = SUB_IDX_NONE;
                 pCurrentState = STATE.IDLE;
             } break;
             
@@ -178,7 +178,7 @@ public class clMenuManager : MonoBehaviour
                 {
                     requestedClearMenus = false;
                     previousSubMenuIndex = activeSubMenuIndex;
-                    activeSubMenuIndex = -1;
+                    activeSubMenuIndex = SUB_IDX_NONE;
 
                     if(pSubMenu != null)
                         objectShredder.RegisterForDestruction(pSubMenu.gameObject.name, pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY, true);
@@ -239,7 +239,7 @@ public class clMenuManager : MonoBehaviour
                 if(requestedClearMenus)
                 {
                     //si tenemos algun submenu activo
-                    if(activeSubMenuIndex != -1)
+                    if(activeSubMenuIndex != SUB_IDX_NONE)
                     {   
                         if(pSubMenu != null)
                         {
@@ -258,14 +258,14 @@ public class clMenuManager : MonoBehaviour
                         requestedClearMenus = false;
                     }
                 }
-                else if(requestedMenuIndexBuffer != -1)
+                else if(requestedMenuIndexBuffer != SUB_IDX_NONE)
                 {
                     // Asking for the menu that is already showing just drops the request, with no
                     // reload.
                     if(requestedMenuIndexBuffer != activeSubMenuIndex)
                     {
                         //instantiate the requested menu
-                        if(activeSubMenuIndex == -1)
+                        if(activeSubMenuIndex == SUB_IDX_NONE)
                         {
                             string prefabPath = cPREFAB_SUB_MENUS_PATH + pSubMenus[requestedMenuIndexBuffer];
                             GameObject subMenuPrefab = Resources.Load(prefabPath) as GameObject;
@@ -317,7 +317,7 @@ public class clMenuManager : MonoBehaviour
                     else
                     {    
                         //do noting since it's the same menu, just clear the index buffer
-                        requestedMenuIndexBuffer = -1;
+                        requestedMenuIndexBuffer = SUB_IDX_NONE;
                     }
                 }
                 else

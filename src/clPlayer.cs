@@ -224,7 +224,7 @@ public class clPlayer : clMonoBase {
 			if (pTransform.position.z >= pStartLine.transform.position.z) {
 				pControlBox.mEnabled(true);
 				clGameFx.GetInstance().FireGoParticle();
-				clGameRefs.pSoundManager.mPlaySound(6);
+				clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_GO);
 				hasCrossedLine = true;
 				pPrgCtrl = enPrgCtrl.Run;
 			}
@@ -291,7 +291,7 @@ public class clPlayer : clMonoBase {
 		pControlBox = new clControlBox ();
 		// Start z scales with the camera's pAR, e.g. 1.5 places the ball at z -5.382, and the same
 		// value is stored in clGameData.
-		pStartZ = -(clGameRefs.pMainCamera.pScript.pAR * 3.588f);
+		pStartZ = -(clGameRefs.pMainCamera.pScript.pAR * clGameDefs.cPLAYER_DEFAULT_POS_Z);
 		pTransform.position = new Vector3(pTransform.position.x, pTransform.position.y, pStartZ);
 		clGameData.pPlayer.pPosZ = pStartZ;
 		pPrgCtrl = enPrgCtrl.Idle;
@@ -330,17 +330,17 @@ public class clPlayer : clMonoBase {
 		switch (aOther.tag) {
 			case "Barrier":
 				StopMusicPlayback();
-				clGameRefs.pSoundManager.mPlaySound (3);
+				clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CRASH);
 				clGameRefs.pGameManager.mEventPlayerGameOver();
 				break;
 			case "Hazard":
 				StopMusicPlayback();
-				clGameRefs.pSoundManager.mPlaySound (3);
+				clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CRASH);
 				clGameRefs.pGameManager.mEventPlayerGameOver();
 				break;
 			case "Enemy":
 				StopMusicPlayback();
-				clGameRefs.pSoundManager.mPlaySound (3);
+				clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CRASH);
 				clGameRefs.pGameManager.mEventPlayerGameOver();
 				break;
 			case "Item":
@@ -350,15 +350,15 @@ public class clPlayer : clMonoBase {
 				
 				clItem lScript = aOther.transform.GetComponent<clItem>();
 				switch (lScript.pID){
-					// ID 0 and any unlisted ID do nothing; only 3 calls the item's own mTrigger.
-					case 0: break;
-					case 2: clGameRefs.pGameManager.mEventPlayerPoints (); break;
-					case 3: lScript.mTrigger (); clGameRefs.pGameManager.mEventPlayerStar (); break;
+					// Item A and any unlisted item do nothing; only D calls the item's own mTrigger.
+					case clItemDefs.cITEM_A: break;
+					case clItemDefs.cITEM_C: clGameRefs.pGameManager.mEventPlayerPoints (); break;
+					case clItemDefs.cITEM_D: lScript.mTrigger (); clGameRefs.pGameManager.mEventPlayerStar (); break;
 				}
 				break;
 			case "Projectile":
 				StopMusicPlayback();
-				clGameRefs.pSoundManager.mPlaySound (3);
+				clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CRASH);
 				clGameRefs.pGameManager.mEventPlayerGameOver();
 				break;
 		}
@@ -386,7 +386,7 @@ public class clPlayer : clMonoBase {
 		
 		if (pPrgCtrl == enPrgCtrl.Idle) {
 			// Before the run, each bounce alternates between sound 1 and sound 2.
-			clGameRefs.pSoundManager.mPlaySound (beatZero ? 1 : 2);
+			clGameRefs.pSoundManager.mPlaySound (beatZero ? clGameDefs.cSOUND_BEAT_0 : clGameDefs.cSOUND_BEAT_1);
 			beatZero = !beatZero;
 		}
 		
@@ -397,11 +397,11 @@ public class clPlayer : clMonoBase {
 			// alternation continues and only pre-line bounces make a sound.
 			if (!clGameRefs.pSoundManager.mIsMusicPlaying("01_InGame") && hasCrossedLine) {
 				clGameRefs.pSoundManager.mStopMusic();
-				clGameRefs.pSoundManager.mPlayMusic(1, true, 0);
+				clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_SONG_A, true, 0);
 			} else {
 				
 				if (!hasCrossedLine) {
-					clGameRefs.pSoundManager.mPlaySound (beatZero ? 1 : 2);
+					clGameRefs.pSoundManager.mPlaySound (beatZero ? clGameDefs.cSOUND_BEAT_0 : clGameDefs.cSOUND_BEAT_1);
 				}
 				
 				beatZero = !beatZero;
@@ -416,7 +416,7 @@ public class clPlayer : clMonoBase {
 			if (lParticle != null) {
 				lParticle.name = aParticle;
 				// Particles go under folder 100, so clPlayfield.mReset removes them.
-				lParticle.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder (100);
+				lParticle.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder (clGameDefs.cGAME_ELEMENT_PARTICLE);
 				lParticle.transform.position = aPosition;
 			}
 		}

@@ -34,22 +34,22 @@ public class clPlayfield : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Maps a type code to its folder; codes other than 0, 2 to 7, 100 and 101 give null.
+	/// Maps an element kind to its folder; the floor and unknown kinds give null.
 	/// </summary>
 	public Transform mGetParentFolder (int aType) {
 		switch (aType) {
-			case 100: return pFolder.pParticles;
-			case 101: return pFolder.pProjectiles;
+			case clGameDefs.cGAME_ELEMENT_PARTICLE: return pFolder.pParticles;
+			case clGameDefs.cGAME_ELEMENT_PROJECTILE: return pFolder.pProjectiles;
 			
-			case 0: return pFolder.pPlayers;
+			case clGameDefs.cGAME_ELEMENT_PLAYER: return pFolder.pPlayers;
 			
-			case 2: return pFolder.pPlatforms;
+			case clGameDefs.cGAME_ELEMENT_PLATFORM: return pFolder.pPlatforms;
 			
-			case 3: return pFolder.pItems;
-			case 4: return pFolder.pBarriers;
-			case 5: return pFolder.pHazards;
-			case 6: return pFolder.pEnemies;
-			case 7: return pFolder.pProps;
+			case clGameDefs.cGAME_ELEMENT_ITEM: return pFolder.pItems;
+			case clGameDefs.cGAME_ELEMENT_BARRIER: return pFolder.pBarriers;
+			case clGameDefs.cGAME_ELEMENT_HAZARD: return pFolder.pHazards;
+			case clGameDefs.cGAME_ELEMENT_ENEMY: return pFolder.pEnemies;
+			case clGameDefs.cGAME_ELEMENT_PROP: return pFolder.pProps;
 		}
 		return null;
 	}

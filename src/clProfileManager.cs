@@ -25,7 +25,7 @@ public class clProfileManager : MonoBehaviour
     {
         pData = new clProfileManagerDefs.clData();
 
-        pFilePath = clAuxFunctions.mGetApplicationSavePath() + "profiles.dat";
+        pFilePath = clAuxFunctions.mGetApplicationSavePath() + clProfileManagerDefs.cDATA_FILENAME;
 
         mInitiate();
     }
@@ -81,7 +81,7 @@ public class clProfileManager : MonoBehaviour
                 pData.pShop.pStars = dataReader.ReadInt32();
                 pData.pShop.pIndex = dataReader.ReadInt32();
                 // The file always holds 32 ball flags, matching the 32 shop products.
-                for(int i = 0; i < 32; i++)
+                for(int i = 0; i < clGameDefs.cNUMBER_BALLS; i++)
                 {
                     pData.pShop.pBall[i] = dataReader.ReadBoolean();
                 }
@@ -139,7 +139,7 @@ public class clProfileManager : MonoBehaviour
             //Shop
             dataWriter.Write(pData.pShop.pStars);
             dataWriter.Write(pData.pShop.pIndex);
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < clGameDefs.cNUMBER_BALLS; i++)
             {
                 dataWriter.Write(pData.pShop.pBall[i]);
             }            
@@ -282,7 +282,7 @@ public class clProfileManager : MonoBehaviour
     public bool mGetBallsAvailableForPurchase()
     {
         // True while any of the 32 ball flags is still false.
-        for(int i = 0; i < 32; ++i)
+        for(int i = 0; i < clGameDefs.cNUMBER_BALLS; ++i)
         {
             if(pData.pShop.pBall[i] == false)
             {
@@ -298,7 +298,7 @@ public class clProfileManager : MonoBehaviour
         System.Collections.Generic.List<int> availableBallIDS = new System.Collections.Generic.List<int>();
 
         //get a list of all available balls
-        for(int i = 0; i < 32; ++i)
+        for(int i = 0; i < clGameDefs.cNUMBER_BALLS; ++i)
         {
             if(pData.pShop.pBall[i] == false)
             {
@@ -332,7 +332,7 @@ public class clProfileManager : MonoBehaviour
         pData.pShop.pStars = aData.pStars;
         pData.pShop.pIndex = aData.pIndex;
 
-        for(int i = 0; i < 32; i++)
+        for(int i = 0; i < clGameDefs.cNUMBER_BALLS; i++)
         {
             pData.pShop.pBall[i] = aData.pBall[i];
         }

@@ -49,7 +49,7 @@ public class clProfileManagerDefs
 				pShop.pStars		= 0;
 				pShop.pIndex		= 0;
 				// 32 ball slots, with only slot 0 owned at start. pIndex must stay below 32.
-				pShop.pBall		= new bool[32];
+				pShop.pBall		= new bool[clGameDefs.cNUMBER_BALLS];
 				pShop.pBall[0]		= true;
 
 				// STORE

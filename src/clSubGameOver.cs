@@ -334,7 +334,7 @@ public class clSubGameOver : clSubMenu
 				// Play sound effect every two ticks
 				if (soundCounterFlipState)
 				{
-					clGameRefs.pSoundManager.mPlaySound(5);
+					clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_POINTS);
 				}
 				soundCounterFlipState = !soundCounterFlipState;
 
@@ -399,7 +399,7 @@ public class clSubGameOver : clSubMenu
 		AttachShadow();
 		
 		// Play game over music
-		clGameRefs.pSoundManager.mPlayMusic(2, true, 0);
+		clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_GAME_OVER, true, 0);
 	}
 	
 	// Hide components on animation down
@@ -462,7 +462,7 @@ public class clSubGameOver : clSubMenu
         clProfileManagerDefs.stShop lShopData = clGameRefs.pProfileManager.mGetShopData();
         // The shop data is changed as a copy-and-set: stars, ownership and selected index are
         // written back together by mSetShopData, then saved.
-        lShopData.pStars -= 100;
+        lShopData.pStars -= clSubShop.cRANDOM_BALL_COST;
 
         // Save purchase
         int lIndex = clGameRefs.pProfileManager.mGetRandomBallForPurchase();
@@ -478,7 +478,7 @@ public class clSubGameOver : clSubMenu
 
         // Show ok popup
         clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(
-            6,
+            clPopupManager.POPUP_ID_UNLOCK_CHAR,
             clLocStrings.cLST_POPUP_TITLE_CONGRATULATIONS[clGameData.pLocalization.pLanguageIdx],
             string.Empty,
             clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx],
@@ -495,7 +495,7 @@ public class clSubGameOver : clSubMenu
 
         // Show ok popup
         clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(
-            7,
+            clPopupManager.POPUP_ID_EARNED_STARS,
             clLocStrings.cLST_POPUP_TITLE_CONGRATULATIONS[clGameData.pLocalization.pLanguageIdx],
             clLocStrings.cLST_POPUP_MSG_YOU_EARNED[clGameData.pLocalization.pLanguageIdx],
             clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx],
@@ -586,7 +586,7 @@ public class clSubGameOver : clSubMenu
         else
         {
             // Verify criteria for unlocking random
-            bool lCanOffer = (clGameRefs.pProfileManager.mGetShopStars() >= 100);
+            bool lCanOffer = (clGameRefs.pProfileManager.mGetShopStars() >= clSubShop.cRANDOM_BALL_COST);
             bool lBallsAvailable = clGameRefs.pProfileManager.mGetBallsAvailableForPurchase();
             if (lCanOffer && lBallsAvailable)
             {
@@ -654,7 +654,7 @@ public class clSubGameOver : clSubMenu
 		{
 			// Throw an error popup
 			clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(
-				0,
+				clPopupManager.POPUP_ID_OK_A,
 				clLocStrings.cLST_POPUP_TITLE_ERROR[clGameData.pLocalization.pLanguageIdx],
 				clLocStrings.cLST_POPUP_MSG_PLEASE_TRY_AGAIN_LATER[clGameData.pLocalization.pLanguageIdx],
 				clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx],
@@ -674,7 +674,7 @@ public class clSubGameOver : clSubMenu
 			// Show a popup informing that the reward will be available
 			popupIncentivised_ID = clGameRefs.pMenuManager.pScript.pPopupManager.
 				RequestPopupNoButtons(
-				5,
+				clPopupManager.POPUP_ID_NO_BUTTONS_SPINNER,
 				clLocStrings.cLST_POPUP_TITLE_FREE_STARS[clGameData.pLocalization.pLanguageIdx],
 				clLocStrings.cLST_POPUP_MSG_PLEASE_WAIT[clGameData.pLocalization.pLanguageIdx],
 				string.Empty,
@@ -699,7 +699,7 @@ public class clSubGameOver : clSubMenu
 
 		// Show ok popup
 		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(
-			7,
+			clPopupManager.POPUP_ID_EARNED_STARS,
 			clLocStrings.cLST_POPUP_TITLE_CONGRATULATIONS[clGameData.pLocalization.pLanguageIdx],
 			clLocStrings.cLST_POPUP_MSG_YOU_EARNED[clGameData.pLocalization.pLanguageIdx],
 			clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx],
@@ -738,7 +738,7 @@ public class clSubGameOver : clSubMenu
 		
 		// Throw an error popup
 		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(
-			0,
+			clPopupManager.POPUP_ID_OK_A,
 			clLocStrings.cLST_POPUP_TITLE_OOPS[clGameData.pLocalization.pLanguageIdx],
 			clLocStrings.cLST_POPUP_MSG_PLEASE_TRY_AGAIN_LATER[clGameData.pLocalization.pLanguageIdx],
 			clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx],

@@ -96,7 +96,7 @@ public class clSubOptions : clSubMenu
         // Plays sound 0 as feedback when sound is on, and stops any playing sound when it is off.
         if (clGameRefs.pSoundManager.mGetSoundCapabilities())
         {
-            clGameRefs.pSoundManager.mPlaySound(0);
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
         }
         else
         {

@@ -272,7 +272,7 @@ public class clSubShop : clSubMenu
         EvaluateCanPurchaseRandom();
 
         //bounce back a success OK popup
-        clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(6,
+        clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_UNLOCK_CHAR,
                         clLocStrings.cLST_POPUP_TITLE_CONGRATULATIONS[clGameData.pLocalization.pLanguageIdx],
                         string.Empty,
                         clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx],
@@ -300,7 +300,7 @@ public class clSubShop : clSubMenu
             //setselectedproduct
             SetSelectedProduct(productID, false);
 
-            clGameRefs.pSoundManager.mPlaySound(9);                
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_SELECT_BALL);                
         }
     }
 
@@ -315,7 +315,7 @@ public class clSubShop : clSubMenu
             if (aWork != null)
             {
                 aWork.name = aParticle;
-                aWork.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder(100);
+                aWork.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
                 aWork.transform.position = aPosition;
             }
         }
@@ -466,7 +466,7 @@ public class clSubShop : clSubMenu
     //
     public void NTF_BACK_BTN_PRESSED()
     {
-        clMenuManager.GetInstance().RequestMenuIndex(0); //back button was pressed, return to the previous menu scene
+        clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_MAIN_MENU); //back button was pressed, return to the previous menu scene
     }
     //Store
     public void NTF_BLOCK_ITEM_TOUCH(clNotification n)

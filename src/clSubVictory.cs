@@ -185,7 +185,7 @@ public class clSubVictory : clSubMenu
 				
 				if( soundCounterFlipState )
 				{
-					clGameRefs.pSoundManager.mPlaySound( 5 );
+					clGameRefs.pSoundManager.mPlaySound( clGameDefs.cSOUND_POINTS );
 				}
 				
 				soundCounterFlipState = !soundCounterFlipState;
@@ -261,7 +261,7 @@ public class clSubVictory : clSubMenu
 		AttachShadow();
 		
 		// Victory music starts on show and stops on hide.
-		clGameRefs.pSoundManager.mPlayMusic( 2, true, 0 );
+		clGameRefs.pSoundManager.mPlayMusic( clGameDefs.cMUSIC_GAME_OVER, true, 0 );
 	}
 
 	public override void SpringOutComponents()

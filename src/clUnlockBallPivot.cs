@@ -20,7 +20,7 @@ public class clUnlockBallPivot : MonoBehaviour
 	{
 		ballShowcase.ImpactEvent();
 		
-		clGameRefs.pSoundManager.mPlaySound( 8 );
+		clGameRefs.pSoundManager.mPlaySound( clGameDefs.cSOUND_PURCHASE_BALL );
 		
 		impactParticles.SetActive(true);
 	}
