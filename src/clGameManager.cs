@@ -118,7 +118,7 @@ public class clGameManager : MonoBehaviour {
 				
 				break;
 			case 1:
-				Application.OpenURL("market://details?id=com.telbetor.slowdown");
+				Application.OpenURL(clGameDefs.cRATE_APP_URL_ADR);
 				break;
 			case 2:
 				
@@ -131,18 +131,18 @@ public class clGameManager : MonoBehaviour {
 
 	private void mCreateSceneManager()
 	{
-		string tmpString = "Managers/SceneManager";
+		string tmpString = clGameDefs.cPREFAB_MANAGER_PATH + clGameDefs.cPREFAB_MANAGER_SCENE_NAME;
 		GameObject tmpObj = Instantiate (Resources.Load (tmpString)) as GameObject;
-		tmpObj.name = "SceneManager";
+		tmpObj.name = clGameDefs.cPREFAB_MANAGER_SCENE_NAME;
 		clGameRefs.pSceneManager = new clGenericHolder<clSceneManager> ();
 		clGameRefs.pSceneManager.mAssign (ref tmpObj);
 	}
 
 	public void mCreatePlayer()
 	{
-		string tmpString = "Players/Player_A";
+		string tmpString = clGameDefs.cPREFAB_PLAYER_PATH + clGameDefs.cPREFAB_PLAYER_NAME;
 		GameObject tmpObj = Instantiate (Resources.Load (tmpString)) as GameObject;
-		tmpObj.name = "Player_A";
+		tmpObj.name = clGameDefs.cPREFAB_PLAYER_NAME;
 		tmpObj.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder (clGameDefs.cGAME_ELEMENT_PLAYER);
 		clGameRefs.pPlayer = new clGenericHolder<clPlayer> ();
 		clGameRefs.pPlayer.mAssign (ref tmpObj);
@@ -150,7 +150,7 @@ public class clGameManager : MonoBehaviour {
 
 	private void mCreateHUD()
 	{
-		string tmpString = "HUD";
+		string tmpString = clGameDefs.cPREFAB_HUD_NAME;
 		GameObject tmpObj = Instantiate (Resources.Load (tmpString)) as GameObject;
 		clGameRefs.pHUD = new clGenericHolder<clHUD> ();
 		clGameRefs.pHUD.mAssign (ref tmpObj);

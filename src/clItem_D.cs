@@ -58,7 +58,7 @@ public class clItem_D : clItem																																		////
 		// item.
 		aPosition.y = 0.4f;																										// Change position.
 		aPosition.z += -0.25f;																									// Move to forward.
-		mFireParticle( "CollectStar", aPosition );																				// Show particle.
+		mFireParticle( clGameDefs.cPARTICLE_COLLECT_STAR, aPosition );																				// Show particle.
 	
 		clGameRefs.pSoundManager.mPlaySound( clGameDefs.cSOUND_COLLECT_STAR );																				// Play sound.
 	}
@@ -134,7 +134,7 @@ public class clItem_D : clItem																																		////
 		// An empty particle name skips the load altogether.
 		if ( aParticle.Length > 0 )
 		{
-			string aPath = "Particles/PAR_" + aParticle;																					// Path to load prefab.
+			string aPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;																					// Path to load prefab.
 			// If the prefab is missing, Resources.Load returns null and Instantiate throws before
 			// the null check below.
 			GameObject aParticleGame = Instantiate( Resources.Load( aPath ) ) as GameObject;

@@ -143,8 +143,8 @@ public class clPlayer : clMonoBase {
 			// Ball index 31 uses its own explosion particle; every other index shares the default
 			// one.
 			switch (pBallIdx) {
-				case 31:  mFireParticle ("BallExplodeBlack", base.transform.position);	break;
-				default: 	mFireParticle ("BallExplodeDefault", base.transform.position);	break;
+				case 31:  mFireParticle (clGameDefs.cPARTICLE_BALL_BLACK_EXPLODE, transform.position);	break;
+				default: 	mFireParticle (clGameDefs.cPARTICLE_BALL_DEFAULT_EXPLODE, transform.position);	break;
 			}
 		}
 	}	
@@ -280,7 +280,7 @@ public class clPlayer : clMonoBase {
 	public override void Awake () {		
 		base.Awake ();
 		// Raycasts hit only the Ground layer.
-		pLayerMask = 1 << LayerMask.NameToLayer("Ground");
+		pLayerMask = 1 << LayerMask.NameToLayer(clGameDefs.cLAYERMASK_GROUND);
 	}	
 	
 	// Use this for initialization
@@ -328,22 +328,22 @@ public class clPlayer : clMonoBase {
 	
 	private void OnTriggerEnter (Collider aOther) {
 		switch (aOther.tag) {
-			case "Barrier":
+			case clGameDefs.cTAG_BARRIER:
 				StopMusicPlayback();
 				clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CRASH);
 				clGameRefs.pGameManager.mEventPlayerGameOver();
 				break;
-			case "Hazard":
+			case clGameDefs.cTAG_HAZARD:
 				StopMusicPlayback();
 				clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CRASH);
 				clGameRefs.pGameManager.mEventPlayerGameOver();
 				break;
-			case "Enemy":
+			case clGameDefs.cTAG_ENEMY:
 				StopMusicPlayback();
 				clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CRASH);
 				clGameRefs.pGameManager.mEventPlayerGameOver();
 				break;
-			case "Item":
+			case clGameDefs.cTAG_ITEM:
 				// The item's collider is disabled first so it cannot trigger again on later
 				// frames.
 				aOther.enabled = false;
@@ -356,7 +356,7 @@ public class clPlayer : clMonoBase {
 					case clItemDefs.cITEM_D: lScript.mTrigger (); clGameRefs.pGameManager.mEventPlayerStar (); break;
 				}
 				break;
-			case "Projectile":
+			case clGameDefs.cTAG_PROJECTILE:
 				StopMusicPlayback();
 				clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CRASH);
 				clGameRefs.pGameManager.mEventPlayerGameOver();
@@ -411,7 +411,7 @@ public class clPlayer : clMonoBase {
 	
 	protected void mFireParticle (string aParticle, Vector3 aPosition) {
 		if (aParticle.Length > 0) {
-			string lRes = "Particles/PAR_" + aParticle;
+			string lRes = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 			GameObject lParticle = GameObject.Instantiate (Resources.Load(lRes)) as GameObject;
 			if (lParticle != null) {
 				lParticle.name = aParticle;

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Main menu sub-screen. Each public NTF_ method runs when the notification of the same name is
 /// posted while this screen is registered.
@@ -5,9 +7,9 @@
 public class clSubMain : clSubMenu
 {
     public clMenuPositionComponent pMainPivot;
-    public UnityEngine.GameObject NoAdsPivot;
-    public UnityEngine.TextMesh txtLocNoAds;
-    public UnityEngine.TextMesh txtLocTapTo;
+    public GameObject NoAdsPivot;
+    public TextMesh txtLocNoAds;
+    public TextMesh txtLocTapTo;
 
     private void mBuyProduct(int aCategory, int aID)
     {
@@ -47,12 +49,11 @@ public class clSubMain : clSubMenu
         txtLocTapTo.text = clLocStrings.cLST_SUB_MAIN_TAP_TO[clGameData.pLocalization.pLanguageIdx];
 
         if (pMainPivot == null)
-            UnityEngine.Debug.Log("ERROR: Main Pivot is null");
+            Debug.Log("ERROR: Main Pivot is null");
 
         // Hides the no-ads offer when the profile already records the purchase. A purchase made
         // later hides it through NTF_REMOVE_ADS_BUTTON instead.
-        var lNoAds = clGameRefs.pProfileManager.mGetNoAds();
-        NoAdsPivot.gameObject.SetActive((!lNoAds));
+        NoAdsPivot.SetActive(!clGameRefs.pProfileManager.mGetNoAds());
 
         return;
     }
@@ -133,12 +134,12 @@ public class clSubMain : clSubMenu
 
     public void NTF_REMOVE_ADS_BUTTON()
     {
-        NoAdsPivot.gameObject.SetActive(false);
+        NoAdsPivot.SetActive(false);
     }
 
     public void NTF_BTN_RATE_APP()
     {
-        UnityEngine.Application.OpenURL("market://details?id=com.telbetor.slowdown");
+        Application.OpenURL(clGameDefs.cRATE_APP_URL_ADR);
         // The rating is recorded as soon as the store page is opened, whether or not the user
         // actually rates.
         clGameRefs.pProfileManager.mSetRate(1);

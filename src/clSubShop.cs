@@ -310,7 +310,7 @@ public class clSubShop : clSubMenu
         // An empty name spawns nothing; a missing resource gives null and is skipped.
         if (aParticle.Length > 0)
         {
-            string aPath = "Particles/PAR_" + aParticle;
+            string aPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
             GameObject aWork = Instantiate(Resources.Load(aPath)) as GameObject;
             if (aWork != null)
             {
@@ -362,7 +362,7 @@ public class clSubShop : clSubMenu
         if (!supressParticles)
         {
             //Play selection particle
-            mFireParticle("SelectBall", theStoreProduct.blockItem[theProductBlockIndex].cover.transform.position);
+            mFireParticle(clGameDefs.cPARTICLE_SELECT_BALL, theStoreProduct.blockItem[theProductBlockIndex].cover.transform.position);
         }
     }
 
