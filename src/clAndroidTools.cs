@@ -56,10 +56,7 @@ public class clAndroidTools : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) 
 		{
 			AndroidJavaClass tools = new AndroidJavaClass("com.cyvivel.unityandroidtools.AndroidTools");
-			string localeCode = string.Empty;
-			localeCode = tools.CallStatic<string>("mGetLocaleLanguageCode");
-			
-			return localeCode;
+			return tools.CallStatic<string>("mGetLocaleLanguageCode");
 		}
 		else
 			return "Not on Android Platform when requesting locale";
@@ -73,10 +70,7 @@ public class clAndroidTools : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) 
 		{
 			AndroidJavaClass tools = new AndroidJavaClass("com.cyvivel.unityandroidtools.AndroidTools");
-			string localeCode = string.Empty;
-			localeCode = tools.CallStatic<string>("mGetLocaleCountryCode");
-			
-			return localeCode;
+			return tools.CallStatic<string>("mGetLocaleCountryCode");
 		}
 		else
 			return "Not on Android Platform when requesting locale";

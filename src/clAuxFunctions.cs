@@ -82,12 +82,7 @@ public class clAuxFunctions
 			Debug.DrawRay(lRay.origin, lRay.direction * aDistance, UnityEngine.Color.red);
 		}
 
-		if (Physics.Raycast(lRay, aDistance, aLayerMask))
-		{
-			return true;
-		}
-
-		return false;
+		return Physics.Raycast(lRay, aDistance, aLayerMask);
 	}
 
 	// Set texture on sprite renderer

@@ -642,7 +642,7 @@ public class clGameManager : MonoBehaviour {
 	private void mUpdateValues()
 	{
 		// Points count only at normal speed.
-		clGameData.pGame.pCountScore = pSpeedCtrl.pState == enControlState.SpeedChange ? false : true;
+		clGameData.pGame.pCountScore = pSpeedCtrl.pState != enControlState.SpeedChange;
 		clGameData.pProperties.pSpeed = pSpeedCtrl.pSpeed;
 		// Distance adds speed times frame time; 6 units at 0.016s adds 0.096.
 		clGameData.pProperties.pMeters += pSpeedCtrl.pSpeed * pDeltaTime;

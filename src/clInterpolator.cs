@@ -178,8 +178,7 @@ public class clInterpolator
         // Rises to 1 at the middle and back down. Example: 0 gives 0, 0.25 gives 0.75, 0.5 gives
         // 1.
         float t = linearValue * 2 - 1;
-        float result = -(t * t) + 1;
-        return result;
+        return -(t * t) + 1;
     }
     //------------------------------------------------------------
     public static float LinearToSquareInvertedInterpolation(float linearValue)

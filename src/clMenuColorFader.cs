@@ -230,11 +230,7 @@ public class clMenuColorFader : MonoBehaviour
 			// loop mode never idle
 			return false;
 		} else {
-			if (currentState == STATE.STATE_IDLE) {
-				return true;
-			} else {
-				return false;
-			}
+			return currentState == STATE.STATE_IDLE;
 		}    
     }
 }

@@ -173,16 +173,10 @@ public class clPatternManager : MonoBehaviour
 		//------------
 		if( pPatternDefs != null)
 		{
-			//--------
-			int cPattern = 0;
-			// Difficulty slots 0, 1 and 2 get their own shuffled order.
-			int mPatternInit = 1;
-			int hPatternInit = 2;
-			//--------
-			
-			mPatternMixer(pPatternDefs.pRun[cPattern].pPattern.Count, ref pPatterns.pRun.pEasy);
-			mPatternMixer(pPatternDefs.pRun[mPatternInit].pPattern.Count, ref pPatterns.pRun.pMedium);
-			mPatternMixer(pPatternDefs.pRun[hPatternInit].pPattern.Count, ref pPatterns.pRun.pHard);
+			// Each difficulty gets its own shuffled order.
+			mPatternMixer(pPatternDefs.pRun[clPatternBase.cPATTERN_DIFFICULTY_EASY].pPattern.Count, ref pPatterns.pRun.pEasy);
+			mPatternMixer(pPatternDefs.pRun[clPatternBase.cPATTERN_DIFFICULTY_MEDIUM].pPattern.Count, ref pPatterns.pRun.pMedium);
+			mPatternMixer(pPatternDefs.pRun[clPatternBase.cPATTERN_DIFFICULTY_HARD].pPattern.Count, ref pPatterns.pRun.pHard);
 			
 			//------------
 		}
@@ -294,7 +288,6 @@ public class clPatternManager : MonoBehaviour
 	private void mGetPattern( ref clPatternManager.stPatternDiff aPatternDiff, ref clPatternManager.stPatternInfo aPatternInfo, ref int aPatternEntryIdx, ref int aPatternSetLength )
 	{
 		//--------------
-		int patternDifficult = aPatternInfo.pDifficulty;
 		int patternIndex = aPatternInfo.pIndex;
 		//---------
 		switch( aPatternInfo.pDifficulty )

@@ -115,7 +115,7 @@ public class clPopupManager : MonoBehaviour
             // Called before the component is checked, so it happens even when creation then fails.
             clMenuManager.GetInstance().RequestEnableMenuCamera();
             
-            popupInstance.transform.parent = this.gameObject.transform;
+            popupInstance.transform.parent = transform;
             popupScript = popupInstance.GetComponent<clPopup>();
             if(popupScript == null)
             {

@@ -271,8 +271,8 @@ public class clProfileManager : MonoBehaviour
     //
     public clProfileManagerDefs.stShop mGetShopData()
     {
-        // The result may share its ball array with the profile (stShop is not shown), so changes
-        // made to it could apply before mSetShopData is called.
+        // The result shares its ball array with the profile, so changes made to that array apply
+        // before mSetShopData is called.
         return pData.pShop;
     }
 

@@ -143,8 +143,8 @@ public class clSubGameOver : clSubMenu
         // Localization
         txtLocTitle.text = clLocStrings.cLST_SUB_GAME_OVER_TITLE[clGameData.pLocalization.pLanguageIdx];
         txtLocBtnRewardStars.text = clLocStrings.cLST_SUB_GAME_OVER_FREE[clGameData.pLocalization.pLanguageIdx];
-        pDataDesc[(int)DV_LEVEL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_SCORE[clGameData.pLocalization.pLanguageIdx];
-        pDataDesc[(int)DV_TOTAL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_BEST[clGameData.pLocalization.pLanguageIdx];
+        pDataDesc[DV_LEVEL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_SCORE[clGameData.pLocalization.pLanguageIdx];
+        pDataDesc[DV_TOTAL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_BEST[clGameData.pLocalization.pLanguageIdx];
 
         // Free coins KO
         pFreeCoinsPivot.SetActive(false);
@@ -188,19 +188,19 @@ public class clSubGameOver : clSubMenu
 		clGameRefs.pProfileManager.mSaveData();
 		
 		// Set data in our local array for later
-		dataTargetValues[(int)DV_LEVEL_SCORE] = clGameData.pProperties.pScore;
-		dataTargetValues[(int)DV_TOTAL_SCORE] = pScore.pBest;
-		dataTargetValues[(int)DV_TOTAL_STARS] = clGameRefs.pProfileManager.mGetShopStars();
+		dataTargetValues[DV_LEVEL_SCORE] = clGameData.pProperties.pScore;
+		dataTargetValues[DV_TOTAL_SCORE] = pScore.pBest;
+		dataTargetValues[DV_TOTAL_STARS] = clGameRefs.pProfileManager.mGetShopStars();
 		
 		// Reset value fields
 		ResetValueFields();
 		
 		// Bind some values that must start being viewed right away
-		dataBufferValues[(int)DV_TOTAL_SCORE] = pScore.pPrevious;
-		pDataValues[(int)DV_TOTAL_SCORE].text = clAuxFunctions.mFormatValue(pScore.pPrevious);
+		dataBufferValues[DV_TOTAL_SCORE] = pScore.pPrevious;
+		pDataValues[DV_TOTAL_SCORE].text = clAuxFunctions.mFormatValue(pScore.pPrevious);
 		
-		dataBufferValues[(int)DV_TOTAL_STARS] = oldStarCount;
-		pDataValues[(int)DV_TOTAL_STARS].text = clAuxFunctions.mFormatValue(oldStarCount);
+		dataBufferValues[DV_TOTAL_STARS] = oldStarCount;
+		pDataValues[DV_TOTAL_STARS].text = clAuxFunctions.mFormatValue(oldStarCount);
 
 		// Internal state
 		currentState = STATE_WAIT_STOP_MOVING;
@@ -567,7 +567,7 @@ public class clSubGameOver : clSubMenu
 	//
 	private void UpdatePlayerCurrency()
 	{
-		pDataValues[(int)DV_TOTAL_STARS].text = clAuxFunctions.mFormatValue(clGameRefs.pProfileManager.mGetShopStars());
+		pDataValues[DV_TOTAL_STARS].text = clAuxFunctions.mFormatValue(clGameRefs.pProfileManager.mGetShopStars());
 	}
 	
 	//

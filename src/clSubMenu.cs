@@ -13,11 +13,11 @@ public class clSubMenu : MonoBehaviour
     //------------------------------------------------------------------------
     public void AttachShadow()
     {
-        GameObject instance = (GameObject)Instantiate(clMenuManager.GetInstance().SubMenuShadowPrefab.gameObject);
+        GameObject instance = (GameObject)Instantiate(clMenuManager.GetInstance().SubMenuShadowPrefab);
         // Pushes the shadow 10 units further along z than the prefab position so it sits behind
         // the menu.
         instance.transform.position += new Vector3(0, 0, 10);
-        pShadowInstance = (clFadeShadow)instance.GetComponent<clFadeShadow>();
+        pShadowInstance = instance.GetComponent<clFadeShadow>();
     }
     //------------------------------------------------------------------------
     public void RemoveShadow()

@@ -113,10 +113,7 @@ public class clSubOptions : clSubMenu
         clGameRefs.pSoundManager.mSetMusicCapabilities(true);
         SetMusicState();
 
-        if (clGameRefs.pSoundManager.mGetMusicCapabilities())
-        {
-        }
-        else
+        if (!clGameRefs.pSoundManager.mGetMusicCapabilities())
         {
             clGameRefs.pSoundManager.mStopMusic();
         }

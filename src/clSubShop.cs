@@ -285,8 +285,6 @@ public class clSubShop : clSubMenu
     /// </summary>
     private void HandleProductBlockTouch(int swipeBlockIndex, int productID)
     {
-        clProfileManagerDefs.stShop _shopData = clGameRefs.pProfileManager.mGetShopData();
-
         int productBlockIndex = GetStoreProductBlockIndex(swipeBlockIndex, productID);
         clSWBStoreProduct theStoreProduct = swipeControl.blocks[swipeBlockIndex] as clSWBStoreProduct;
         
