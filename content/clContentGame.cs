@@ -212,7 +212,7 @@ public static class clContentGame
 		lPlayer.pMesh.gameObject.AddComponent<MeshRenderer>().sharedMaterials = new[] { Resources.Load( "Materials/matBall_00" ) as Material };
 
 		GameObject lShadow = mNode( "Shadow", lRoot );
-		lPlayer.pShadow = new clPlayer.clTS { pTransform = lShadow.transform, pRenderer = lShadow.AddComponent<SpriteRenderer>() };
+		lPlayer.pShadow = new clPlayer.clSpriteShadow { pTransform = lShadow.transform, pRenderer = lShadow.AddComponent<SpriteRenderer>() };
 
 		GameObject lBlob = mNode( "BlobShadow", lRoot, new Vector3( 0.0f, 1.0f, 0.0f ) );
 		lBlob.transform.localRotation = Quaternion.Euler( 90.0f, 0.0f, 0.0f );

@@ -159,20 +159,20 @@ public class clAssetManager: MonoBehaviour
         // aAssetCount.
         for (int lCount = 0; lCount < aElementCount; lCount++)
         {
-            for (int It = aStartIdx; It < aAssetCount; ++It)
+            for (int lIdx = aStartIdx; lIdx < aAssetCount; ++lIdx)
             {
-                string lName = aAssetPath + aAssetDef[It].pAssetPath;
+                string lName = aAssetPath + aAssetDef[lIdx].pAssetPath;
                 // If the resource is missing or not a GameObject, that definition is skipped
                 // without error.
                 GameObject lGameObject = Instantiate(Resources.Load(lName)) as GameObject;
                 if (lGameObject != null)
                 {
-                    lGameObject.name = aAssetDef[It].pName;
+                    lGameObject.name = aAssetDef[lIdx].pName;
                     lGameObject.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder(aType);
                     lGameObject.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
                     lGameObject.SetActive(false);
 
-                    mAddAsset(aType, aAssetDef[It].pID, ref lGameObject);
+                    mAddAsset(aType, aAssetDef[lIdx].pID, ref lGameObject);
                 }
             }
         }

@@ -105,22 +105,22 @@ public class clBarrier_B : clBarrier
 		float aux = pShaTime / 0.25f;
 
 
-		float posX = 0.0f;
-		float posY = 0.0f;
+		float scaleX = 0.0f;
+		float scaleY = 0.0f;
 
 		if ( pShaCtrl == 0 )
 		{
-			posX = Mathf.SmoothStep( 0.6f, 0.0f, aux );
-			posY = Mathf.SmoothStep( 0.25f, 0.0f, aux );
+			scaleX = Mathf.SmoothStep( 0.6f, 0.0f, aux );
+			scaleY = Mathf.SmoothStep( 0.25f, 0.0f, aux );
 		}
 
 		if ( pShaCtrl == 1 )
 		{
-			posX = Mathf.SmoothStep( 0.0f, 0.6f, aux );
-			posY = Mathf.SmoothStep( 0.0f, 0.25f, aux );
+			scaleX = Mathf.SmoothStep( 0.0f, 0.6f, aux );
+			scaleY = Mathf.SmoothStep( 0.0f, 0.25f, aux );
 		}
 
-		pShadow.transform.localScale = new Vector3( posX, posY, 1.0f );
+		pShadow.transform.localScale = new Vector3( scaleX, scaleY, 1.0f );
 
 		if ( aux >= 1.0f )
 		{

@@ -119,9 +119,9 @@ using UnityEngine;
                          var lNO = (pTime.pCurrent) / cDURATION_GROW;
                          
                          //-
-                         float lZScale = Mathf.SmoothStep(cSCALE_SHRINK, cSCALE_GROW, lNO);
+                         float lXScale = Mathf.SmoothStep(cSCALE_SHRINK, cSCALE_GROW, lNO);
                     
-                         pArm.localScale = new Vector3(lZScale, 1.0f, 1.0f);
+                         pArm.localScale = new Vector3(lXScale, 1.0f, 1.0f);
                          
                          //-
                          float lLength = Mathf.SmoothStep(cSCALE_SHADOW_SHRINK, cSCALE_SHADOW_GROW, lNO);
@@ -129,7 +129,7 @@ using UnityEngine;
                          pShadow.pArm.localScale = new Vector3(pShadow.pArm.localScale.x, lLength, pShadow.pArm.localScale.z);
 
                          //-
-                         if (lZScale == cSCALE_GROW) { pTime.pCurrent = 0.0f; pPrgCtrl = enPrgCtrl.Idle; }
+                         if (lXScale == cSCALE_GROW) { pTime.pCurrent = 0.0f; pPrgCtrl = enPrgCtrl.Idle; }
                          
                          break; 
                     }
@@ -142,9 +142,9 @@ using UnityEngine;
                          var lNO = (pTime.pCurrent) / cDURATION_SHRINK;
 
                          //-
-                         float lZScale = Mathf.SmoothStep(cSCALE_GROW, cSCALE_SHRINK, lNO);
+                         float lXScale = Mathf.SmoothStep(cSCALE_GROW, cSCALE_SHRINK, lNO);
                     
-                         pArm.localScale = new Vector3(lZScale, 1.0f, 1.0f);
+                         pArm.localScale = new Vector3(lXScale, 1.0f, 1.0f);
                          
                          //-
                          float lLength = Mathf.SmoothStep(cSCALE_SHADOW_GROW, cSCALE_SHADOW_SHRINK, lNO);
@@ -152,7 +152,7 @@ using UnityEngine;
                          pShadow.pArm.localScale = new Vector3(pShadow.pArm.localScale.x, lLength, pShadow.pArm.localScale.z);
 
                          //-
-                         if (lZScale == cSCALE_SHRINK) { pTime.pCurrent = 0.0f; pPrgCtrl = enPrgCtrl.Idle; }
+                         if (lXScale == cSCALE_SHRINK) { pTime.pCurrent = 0.0f; pPrgCtrl = enPrgCtrl.Idle; }
                          
                          break; 
                     }

@@ -56,16 +56,16 @@ public class clPatternDefs
 		
 	}
 	
-	public void mAddElementEntry(ref clPatternBase.stPattern aPType, int aDifficulty, clPatternBase.stElementEntry aElementEntry)
+	public void mAddElementEntry(ref clPatternBase.stPattern aPattern, int aDifficulty, clPatternBase.stElementEntry aElementEntry)
 	{
 		// Creates a first entry when none exists, so an element never lands in an empty list.
-		if (aPType.pPattern.Count == 0)
+		if (aPattern.pPattern.Count == 0)
 		{
-			mAddPatternEntry(ref aPType, aDifficulty);
+			mAddPatternEntry(ref aPattern, aDifficulty);
 		}
 		//---------------
-		int last = aPType.pPattern.Count -1;
-		aPType.pPattern[last].pElement.Add(aElementEntry);
+		int last = aPattern.pPattern.Count -1;
+		aPattern.pPattern[last].pElement.Add(aElementEntry);
 	}
 	
 	public void mAddElement(int aPType, int aDifficulty, clPatternBase.stElementEntry aElementEntry)

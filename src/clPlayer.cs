@@ -31,7 +31,7 @@ public class clPlayer : clMonoBase {
 	
 	public Rigidbody pRigidBody;						// cached rigidbody
 	public SphereCollider pCollider;					// cached sphere collider	
-	public clTS pShadow;								
+	public clSpriteShadow pShadow;								
 	public clBlobShadow pBlobShadow;						
 	public Transform pMesh;								
 
@@ -39,7 +39,7 @@ public class clPlayer : clMonoBase {
 	public GameObject pStartLine;
 
 	[Serializable]
-	public class clTS {
+	public class clSpriteShadow {
 		public Transform pTransform;
 		public SpriteRenderer pRenderer;
 	}

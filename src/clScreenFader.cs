@@ -35,7 +35,7 @@ public class clScreenFader : MonoBehaviour
 	public struct stFade
 	{
 		public bool pEnabled;
-		public enFadeState pSate;
+		public enFadeState pState;
 		public float pDuration;
 		public float pFrequency;
 		public float pTime;
@@ -110,7 +110,7 @@ public class clScreenFader : MonoBehaviour
 		stFade	data;
 
 		data.pEnabled 			= true;
-		data.pSate				= enFadeState.Fading;
+		data.pState				= enFadeState.Fading;
 		data.pDuration 			= aDuration;
 		// Let pTime advance from 0 to 1 over aDuration seconds. A zero duration gives infinity, so
 		// the fade ends on its first update.
@@ -128,7 +128,7 @@ public class clScreenFader : MonoBehaviour
 	private void mUpdateFade( ref stFade aFade, float aAlphaBegin, float aAlphaEnd, float aDuration )
 	{
 		aFade.pEnabled 				= true;
-		aFade.pSate					= enFadeState.Fading;
+		aFade.pState					= enFadeState.Fading;
 		aFade.pDuration 			= aDuration;
 		aFade.pFrequency 			= 1 / aDuration;
 		aFade.pTime					= 0;
@@ -169,7 +169,7 @@ public class clScreenFader : MonoBehaviour
 					Instance.pFadeList[i] = data;
 				}
 
-				switch ( data.pSate )
+				switch ( data.pState )
 				{
 					// If aKillWhenDone is set, a finished fade is removed the first time it is
 					// queried after it ends.
@@ -233,7 +233,7 @@ public class clScreenFader : MonoBehaviour
 					{
 						data.pGUI.pAlpha.pCurrent = data.pGUI.pAlpha.pEnd;
 						data.pEnabled = false;
-						data.pSate = enFadeState.Done;
+						data.pState = enFadeState.Done;
 					}
 
 					Instance.pFadeList[i] = data;

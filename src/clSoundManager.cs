@@ -717,7 +717,7 @@ public class clSoundManager : MonoBehaviour
 	{
 		// Returns true only when both flags were read. If reading fails partway, a value already
 		// read is kept; the finally block closes the stream.
-		bool					_bool		= false;
+		bool					_result		= false;
 		FileStream				_file		= null;
 		BinaryReader			_reader		= null;
 
@@ -734,7 +734,7 @@ public class clSoundManager : MonoBehaviour
 				this.pCapabilities.pSound.pCanPlay		= _reader.ReadBoolean ();
 
 
-				_bool	= true;
+				_result	= true;
 			}
 
 			_reader.Close ();
@@ -750,7 +750,7 @@ public class clSoundManager : MonoBehaviour
 			_file?.Close ();
 		}
 
-		return _bool;
+		return _result;
 	}
 
 	// ---------------------------------------------------------------
@@ -759,7 +759,7 @@ public class clSoundManager : MonoBehaviour
 	// ---------------------------------------------------------------
 	public bool mSaveData ()
 	{
-		bool					_bool		= false;
+		bool					_result		= false;
 		FileStream				_file		= null;
 		BinaryWriter			_writer		= null;
 
@@ -780,7 +780,7 @@ public class clSoundManager : MonoBehaviour
 
 			_file.Close ();
 
-			_bool	= true;
+			_result	= true;
 		}
 		catch ( Exception e )
 		{
@@ -791,7 +791,7 @@ public class clSoundManager : MonoBehaviour
 			_file?.Close ();
 		}
 
-		return _bool;
+		return _result;
 	}
 
 	// ---------------------------------------------------------------

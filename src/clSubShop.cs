@@ -308,13 +308,13 @@ public class clSubShop : clSubMenu
         // An empty name spawns nothing; a missing resource gives null and is skipped.
         if (aParticle.Length > 0)
         {
-            string aPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
-            GameObject aWork = Instantiate(Resources.Load(aPath)) as GameObject;
-            if (aWork != null)
+            string lPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
+            GameObject lParticle = Instantiate(Resources.Load(lPath)) as GameObject;
+            if (lParticle != null)
             {
-                aWork.name = aParticle;
-                aWork.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
-                aWork.transform.position = aPosition;
+                lParticle.name = aParticle;
+                lParticle.transform.parent = clGameRefs.pPlayfield.pScript.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
+                lParticle.transform.position = aPosition;
             }
         }
     }
