@@ -54,8 +54,6 @@ public class clSubMain : clSubMenu
         // Hides the no-ads offer when the profile already records the purchase. A purchase made
         // later hides it through NTF_REMOVE_ADS_BUTTON instead.
         NoAdsPivot.SetActive(!clGameRefs.pProfileManager.mGetNoAds());
-
-        return;
     }
 
     public override void SpringInComponents()
@@ -104,19 +102,16 @@ public class clSubMain : clSubMenu
     public void NTF_BTN_PLAY()
     {
         clGameRefs.pGameManager.mMenuPlay();
-        return;
     }
 
     public void NTF_BTN_OPTIONS()
     {
         clGameRefs.pMenuManager.pScript.RequestMenuIndex(clMenuManager.SUB_IDX_OPTIONS);
-        return;
     }
 
     public void NTF_BTN_TELBETOR_LIKE()
     {
         clAndroidTools.mCallTelbetorFacebook();
-        return;
     }
 
     public void NTF_BTN_NO_ADS()
@@ -148,6 +143,5 @@ public class clSubMain : clSubMenu
     public void NTF_BTN_SHOP()
     {
         clGameRefs.pMenuManager.pScript.RequestMenuIndex(clMenuManager.SUB_IDX_SHOP);
-        return;
     }
 }

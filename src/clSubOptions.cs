@@ -182,8 +182,6 @@ public class clSubOptions : clSubMenu
     void Update()
     {
         mCheatMode();
-
-        return;
     }
 
     #endregion
@@ -247,11 +245,12 @@ public class clSubOptions : clSubMenu
 
         if (lOn)
         {
-            this.btnSfx.color = this.soundColorOnState;
-            return;
+            btnSfx.color = soundColorOnState;
         }
-
-        this.btnSfx.color = this.soundColorOffState;
+        else
+        {
+            btnSfx.color = soundColorOffState;
+        }
     }
     public void SetMusicState()
     {
@@ -259,11 +258,12 @@ public class clSubOptions : clSubMenu
 
         if (lOn)
         {
-            this.btnMusic.color = this.soundColorOnState;
-            return;
+            btnMusic.color = soundColorOnState;
         }
-
-        this.btnMusic.color = this.soundColorOffState;
+        else
+        {
+            btnMusic.color = soundColorOffState;
+        }
     }
     public void SetVisualsState()
     {
@@ -271,49 +271,43 @@ public class clSubOptions : clSubMenu
 
         if (lOn)
         {
-            this.btnVisuals.color = this.soundColorOnState;
+            btnVisuals.color = soundColorOnState;
         }
         else
         {
-            this.btnVisuals.color = this.soundColorOffState;
+            btnVisuals.color = soundColorOffState;
         }
     }
 
     public void NTF_BACK_BTN_PRESSED()
     {
         clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_MAIN_MENU);
-        return;
     }
 
     public void NTF_SOUND_BTN()
     {
-        this.mChangeSoundSetting();
-        return;
+        mChangeSoundSetting();
     }
 
     public void NTF_MUSIC_BTN()
     {
-        this.mChangeMusicSetting();
+        mChangeMusicSetting();
     }
 
     public void NTF_RESET_TUTORIAL_BTN()
     {
         mChangeTutorialSetting();
         clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(clGUIGlobals.POPUP_IDX.POPUP_IDX_TAPTOPLAY, clLocStrings.cLST_POPUP_TITLE_TUTORIAL[clGameData.pLocalization.pLanguageIdx], clLocStrings.cLST_POPUP_MSG_WILL_SHOW_NEXT_TIME_PLAY_GAME[clGameData.pLocalization.pLanguageIdx], clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx], null);
-        return;
     }
 
     public void NTF_RESTORE_PURCHASES_BTN()
     {
         mRestorePurchases();
-        return;
     }
 
     public void NTF_HD_VISUALS_BTN()
     {
         mChangeHdFxSetting();
-
-        return;
     }
 
     public void NTF_BTN_LANGUAGE()
@@ -331,7 +325,7 @@ public class clSubOptions : clSubMenu
         // here.
         clGameRefs.pProfileManager.mSetPrefsLanguage(clGameData.pLocalization.pLanguageIdx);
 
-        this.UpdateMenuLanguage();
+        UpdateMenuLanguage();
     }
 
     #endregion
