@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class clHost
 {
-	public const float cFRAME = 1.0f / 60.0f;
+	public const float cFRAME = 1.0f / clGameDefs.cTARGET_FRAME_RATE;
 
 	private readonly TextWriter pOut;
 	private bool pHolding;

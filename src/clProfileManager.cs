@@ -103,7 +103,7 @@ public class clProfileManager : MonoBehaviour
         }
         catch (Exception ex)
         {
-            Debug.Log("clSoundManager::mLoadData -> Exception: " + ex.ToString());
+            Debug.Log("clProfileManager::mLoadData -> Exception: " + ex.ToString());
         }
 
         return result;
@@ -159,7 +159,7 @@ public class clProfileManager : MonoBehaviour
         }
         catch (Exception ex)
         {
-            Debug.Log("clProfiles::mSaveData -> Exception: " + ex.ToString());
+            Debug.Log("clProfileManager::mSaveData -> Exception: " + ex.ToString());
         }
 
         return result;

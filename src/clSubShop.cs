@@ -464,7 +464,7 @@ public class clSubShop : clSubMenu
     //
     public void NTF_BACK_BTN_PRESSED()
     {
-        clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_MAIN_MENU); //back button was pressed, return to the previous menu scene
+        clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_MAIN_MENU); //back button was pressed, return to the main menu
     }
     //Store
     public void NTF_BLOCK_ITEM_TOUCH(clNotification n)
